@@ -1,0 +1,20 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+using System;
+
+/// <summary>
+/// Runs queued actions in Update so callbacks from other threads can touch Unity objects.
+/// </summary>
+public class DoOnMainThread : MonoBehaviour
+{
+    public static readonly Queue<Action> ExecuteOnMainThread = new Queue<Action>();
+    public virtual void Update()
+    {
+        // dispatch stuff on main thread
+        while (ExecuteOnMainThread.Count > 0)
+        {
+            ExecuteOnMainThread.Dequeue().Invoke();
+        }
+    }
+}

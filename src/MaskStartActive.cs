@@ -1,0 +1,19 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty component; it adds no behaviour to its GameObject.
+/// </summary>
+public class MaskStartActive : MonoBehaviour {
+
+
+
+    void Awake()
+    {
+    }
+    void Start()
+    {
+    }
+    void Update()
+    {
+    }
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class ReActiveAnchor : MonoBehaviour {
+
+	/// <summary>
+	/// Re-enables this object's UIAnchor once, when the object starts.
+	/// </summary>
+	void Start () 
+	{
+		((UIAnchor)transform.GetComponent<UIAnchor>()).enabled = true;
+	}
+	
+	void Update () 
+	{
+	
+	}
+}
