@@ -95,7 +95,7 @@ public class DownAssetBundle : MonoBehaviour {
 	{
 		try
 		{
-			string dir = Path.GetDirectoryName(path + "/" + name);
+			string dir = System.IO.Path.GetDirectoryName(path + "/" + name);
 			//setup the dir 
 			if (!Directory.Exists(dir))
 			{
@@ -125,7 +125,7 @@ public class DownAssetBundle : MonoBehaviour {
 		string info=string.Empty;
 		try
 		{
-			string dir = Path.GetDirectoryName(path);
+			string dir = System.IO.Path.GetDirectoryName(path);
 			if (!Directory.Exists(dir))
 			{
 				Debug.LogError("not exit");	

@@ -128,7 +128,7 @@ public class DownLoadImage : MonoBehaviour {
 	{
 		try
 		{
-			string dir = Path.GetDirectoryName(path + "/" + name);
+			string dir = System.IO.Path.GetDirectoryName(path + "/" + name);
 			//setup the dir 
 			if (!Directory.Exists(dir))
 			{
@@ -160,7 +160,7 @@ public class DownLoadImage : MonoBehaviour {
 		byte[] info=new byte[0];
 		try
 		{
-			string dir = Path.GetDirectoryName(path);
+			string dir = System.IO.Path.GetDirectoryName(path);
 			if (!Directory.Exists(dir))
 			{
 				Debug.LogError("not exit");	

@@ -51,7 +51,7 @@ public class DownLoadServer : MonoBehaviour {
 		string info=string.Empty;
 		try
 		{
-			string dir = Path.GetDirectoryName(path);
+			string dir = System.IO.Path.GetDirectoryName(path);
 			if (!Directory.Exists(dir))
 			{
 				Debug.LogError("not exit");	

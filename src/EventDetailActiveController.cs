@@ -633,10 +633,3 @@ public class EventDetailActiveController : MonoBehaviour {
 
 }
 
-/// <summary>
-/// The step decides what the start button does.
-/// </summary>
-public enum EventDetailStep{ // 每一步都是跳转点
-	NORMAL,
-	PRE_GO
-}

@@ -242,7 +242,7 @@ public class EventPageActiveController : MonoBehaviour
 
             EventStatus eventStatus = this.eventLocalService.GetEventStatus(tempDailyEvents[i]);
             
-            if (eventStatus == EventStatus.NOT_OPEN)
+            if (eventStatus == EventStatus.PRE_OPEN)
             {
                 eventPanel.transform.GetChild(6).gameObject.SetActive(true);
             }
@@ -323,7 +323,7 @@ public class EventPageActiveController : MonoBehaviour
                     continue;
                 }
                 
-                if (eventLocalService.GetEventStatus(dailyEvents[j]) == EventStatus.NOT_OPEN)
+                if (eventLocalService.GetEventStatus(dailyEvents[j]) == EventStatus.PRE_OPEN)
                 {
                     if (result == null || dailyEvents[j].startDate < result.startDate)
                     {

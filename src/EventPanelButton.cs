@@ -41,7 +41,7 @@ public class EventPanelButton : MonoBehaviour {
     {
         Vector3 screenPos = new Vector3(0.0f, this.transform.localPosition.y - 20f, 0.0f);
         
-        if (status == EventStatus.NOT_OPEN)
+        if (status == EventStatus.PRE_OPEN)
         {
             ConmonPop.passShowSimpleMessage(this, screenPos, "未到活动赛开启时间", true);
         }

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
-public class GaltaLorService : MonoBehaviour {
+public class GaltaLorService : MonoBehaviour, IGaltaLorService {
 
     private static GaltaLorService _galtaLorService;
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System;
-using kingCardForAndroid;
 using System.Security.Policy;
 
 public class HomeControler : MonoBehaviour {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SimpleJson;
 /// <summary>
 /// Level-based queries take the badge level as an argument instead of reading the current level.
 /// </summary>

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using SimpleJson;
 
-using SimpleJson.Reflection;
 
 
 

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using target = DailyTask.Target;
 
-using SimpleJson;
 					
 public interface IDailyTaskService{
 

@@ -1,14 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
-using SimpleJson;
-using status = EventInfo.EventStatus;
 
-using TaskTargetData = DailyTask.TaskTarget;
-using DailyTarget = DailyTask.Target;
-using LoaclDateTimes = EventInfo.LocalDateTime;
-using SimpleJson.Reflection;
 using System.Security.Cryptography;
-using RankType = EventInfo.RankType;
 public interface IEventLocalService{
 	int GetEventTaskIdByEventId(int eventId, int landmark);
 	

@@ -1,24 +1,14 @@
 using System.Collections.Generic;
 using UnityEngine;
-using SimpleJson;
 
 
 
-using skillId0 = CardTemplate.SkillId0;
-using skillId1 = CardTemplate.SkillId1;
-using skillId2 = CardTemplate.SkillId2;
 
 
-using skillId = TailTemplate.SkillId;
 
 
-using TileType = TileTypeData.TileType;
-using TileData = TileTypeData.TileData;
 
-using SimpleJson.Reflection;
 using System.Collections;
-using petSkillId = PetTemplateData.petSkillId;
-using bodyTipsKey = BodyTipsData.bodyTipsKey;
 
 /// <summary>
 /// Table lookups keyed by star, level, quality, character id and skill id.

@@ -1,10 +1,5 @@
 using UnityEngine;
-using EpisodeData = ModeEpisodeData.EpisodeData;
-using TileType = TileTypeData.TileType;
-using GameMode = GameModeData.GameMode;
 
-using gameMode = GamePatternstringServer.levelMapType;
-using worldMapMode = WorldMapData.worldMapType;
 
 
 public interface IGameModeService{

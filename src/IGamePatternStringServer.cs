@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using SimpleJson;
-using SimpleJson.Reflection;
 
 
 

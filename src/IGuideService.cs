@@ -1,7 +1,5 @@
 using UnityEngine;
-using SimpleJson;
 using Holoville.HOTween;
-using guideType = GuideDatasetData.GuideType;
 using System.Collections.Generic;
 
 

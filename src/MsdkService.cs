@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using com.tencent.bugly.unity3d;
 using LitJson;
 using Msdk;
-using Protocol;
 using UnityEngine;
 
 public class MsdkService : MonoBehaviour

@@ -28,6 +28,7 @@ public enum SkillFiredType {
 	FLY_ENERGY_UP,
 	SCORE_MULTI_UP,
 	SCORE_COUNT_UP,
+	SCORE_KPI_UP,
 }
 
 public enum PAY_STATE {
@@ -97,12 +98,6 @@ public enum RoadLeftRightStatus {
 	TBD,
 }
 
-//QTE LOGIC
-public enum PressRotation {
-	LEFT,
-	RIGHT,
-	MIDDLE,
-}
 
 /// <summary>
 /// Internal QTE modes, with NOT_QTE and QTE_FINISH besides the three directions.

@@ -424,7 +424,7 @@ public class ReadPatternData : MonoBehaviour {
         // create file path
         try
         {
-            string direcotryName = Path.GetDirectoryName(path + "/" + name);
+            string direcotryName = System.IO.Path.GetDirectoryName(path + "/" + name);
             if (!Directory.Exists(direcotryName))
             {
                 Directory.CreateDirectory(direcotryName);
@@ -457,7 +457,7 @@ public class ReadPatternData : MonoBehaviour {
         byte[] bytes = new byte[0] ;
 		try
 		{
-			string direcotryName = Path.GetDirectoryName(path );
+			string direcotryName = System.IO.Path.GetDirectoryName(path );
 			if (!Directory.Exists(direcotryName))
 			{
 				Debug.LogError ("file    "+ name + "    not exit.....");

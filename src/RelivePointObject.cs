@@ -1,4 +1,3 @@
-using ObjectPool;
 using UnityEngine;
 
 public class RelivePointObject : PathAwareObject {

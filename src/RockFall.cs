@@ -1,5 +1,4 @@
 using UnityEngine;
-using ObjectPool;
 
 /// <summary>
 /// Child 2 is the effect, which SideMover turns on once its move is finished.

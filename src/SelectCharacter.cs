@@ -1,5 +1,4 @@
 using UnityEngine;
-using ObjectPool;
 using Holoville.HOTween;
 
 /// <summary>
@@ -38,8 +37,8 @@ public class SelectCharacter : MonoBehaviour
                 characterChange[characterCount] = "InGameCharacters/character" + characterIds[characterCount];
                 // Each model is taken from the pool and handed straight back, so it is loaded
                 // before it is first switched to.
-                GameObject temp = DefaultObjectPool.GetObjectFromPool(characterChange[characterCount]);
-                DefaultObjectPool.returnObjectToPool(temp);
+                GameObject temp = ObjectPool.DefaultObjectPool.GetObjectFromPool(characterChange[characterCount]);
+                ObjectPool.DefaultObjectPool.returnObjectToPool(temp);
                 characterCount++;
             }
         }

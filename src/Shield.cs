@@ -1,6 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using ObjectPool;
 using TDTK;
 
 /// <summary>
@@ -53,11 +52,11 @@ public class Shield : MonoBehaviour {
         duration = -1;
         transform.GetComponent<ToolParticleActiveManager>().RecycleShieldParticle();
 
-        GameObject effect2 = DefaultObjectPool.GetObjectFromPool("particles/hudun_pengzhuangxiaoshi", null, null);
+        GameObject effect2 = ObjectPool.DefaultObjectPool.GetObjectFromPool("particles/hudun_pengzhuangxiaoshi", null, null);
         effect2.transform.parent = Player.sharedPlayer().transform.GetChild(4);
         effect2.transform.localPosition = Vector3.zero;
         effect2.transform.localRotation = Quaternion.identity;
-        DefaultObjectPool.returnObjectToPoolWithDelay(effect2, 2.0f);
+        ObjectPool.DefaultObjectPool.returnObjectToPoolWithDelay(effect2, 2.0f);
 
         NotificationCenter.DefaultCenter.PostNotification(this, NotificationConstant.INGAME_TOOL_TIMER_KILL);
         if (Player.sharedPlayer().deathRushDuration < 0 && !Player.sharedPlayer().enlargeInvincible)

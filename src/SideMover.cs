@@ -1,6 +1,5 @@
 using UnityEngine;
 using Holoville.HOTween;
-using ObjectPool;
 using Holoville.HOTween.Core;
 
 /// <summary>

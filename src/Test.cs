@@ -1,13 +1,8 @@
 using UnityEngine;
 
 
-using UnityEngine.UI;
 
-using SimpleJson;
-using TileType = TileTypeData.TileType;
 
-using worldMapType = WorldMapData.worldMapType;
-using Assets.Scripts.Model;
 
 /// <summary>
 /// Placeholder behaviour: every callback and helper is empty, so attaching it changes nothing.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SimpleJson;
 using GuideConst=GuideDatasetData.GuideConst;
 public class testGuide : MonoBehaviour {
 

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class CharacterData
+{
+	public string id;
+	public string topStart;
+}

@@ -1,0 +1,5 @@
+/// <summary>
+/// The service ServiceFactory holds for GaltaLorService.
+/// </summary>
+public interface IGaltaLorService {
+}

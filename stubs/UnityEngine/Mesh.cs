@@ -1,0 +1,15 @@
+// Stand-in for Unity's Mesh and MeshFilter (engine not here): plain vertex data.
+namespace UnityEngine
+{
+	public class Mesh : Object
+	{
+		public Vector3[] vertices = new Vector3[0];
+		public int[] triangles = new int[0];
+	}
+
+	public class MeshFilter : Component
+	{
+		public Mesh sharedMesh;
+		public Mesh mesh { get { return sharedMesh ?? (sharedMesh = new Mesh()); } set { sharedMesh = value; } }
+	}
+}

@@ -1,0 +1,20 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The game keeps its state in statics (the engine's objects, ServiceFactory, PlayerPrefs): tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Base class of the tests: each starts on a fresh engine with an empty persistent folder.</summary>
+public abstract class GameTest
+{
+	protected GameTest()
+	{
+		EngineLoop.Reset();
+		string dir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(dir);
+		Application.persistentDataPath = dir;
+		PreviewLabs.PlayerPrefs.DeleteAll();
+	}
+}
