@@ -18,11 +18,11 @@ static class Program
 		string behaviour = rest.Count > 0 ? rest[0] : Environment.GetEnvironmentVariable("HOST_BEHAVIOUR") ?? "MSDKLogin";
 		int frames = int.Parse(rest.Count > 1 ? rest[1] : Environment.GetEnvironmentVariable("HOST_FRAMES") ?? "300");
 
-		string data = Path.GetFullPath(Environment.GetEnvironmentVariable("HOST_DATA") ?? "host-data");
-		Application.persistentDataPath = Directory.CreateDirectory(Path.Combine(data, "persistent")).FullName;
-		Application.dataPath = Directory.CreateDirectory(Path.Combine(data, "data")).FullName;
-		Application.streamingAssetsPath = Directory.CreateDirectory(Path.Combine(data, "data", "StreamingAssets")).FullName;
-		Application.temporaryCachePath = Directory.CreateDirectory(Path.Combine(data, "cache")).FullName;
+		string data = System.IO.Path.GetFullPath(Environment.GetEnvironmentVariable("HOST_DATA") ?? "host-data");
+		Application.persistentDataPath = Directory.CreateDirectory(System.IO.Path.Combine(data, "persistent")).FullName;
+		Application.dataPath = Directory.CreateDirectory(System.IO.Path.Combine(data, "data")).FullName;
+		Application.streamingAssetsPath = Directory.CreateDirectory(System.IO.Path.Combine(data, "data", "StreamingAssets")).FullName;
+		Application.temporaryCachePath = Directory.CreateDirectory(System.IO.Path.Combine(data, "cache")).FullName;
 
 		Assembly game = Assembly.Load("Game");
 		Type service = game.GetType("GaltaLorService");

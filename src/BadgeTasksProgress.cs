@@ -25,7 +25,7 @@ public class BadgeTasksProgress : MonoBehaviour {
 	{
 		int currentGameMode = ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode();
 
-		if(currentGameMode == (int)IGameMode.GameModeOption.OPTION_INGAME)
+		if(currentGameMode == (int)GameModeService.NORMAL_MODE)
 		{
 			// If every task is complete the loop never breaks, so the first task is shown; an
 			// empty task list makes the index below throw.

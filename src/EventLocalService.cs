@@ -84,8 +84,7 @@ public class EventLocalService : IEventLocalService {
 	public int GetEventTaskIdByEventId(int eventId, int landmark) {
 
 		// Packs event id and landmark index into one task id, e.g. event 37, landmark 2 gives
-		// 370002. Ids only stay unique while landmark counts stay below 10000;
-		// BuildEventMilestoneTask looks for landmark 0 to find an event's tasks.
+		// 370002. Ids only stay unique while landmark counts stay below 10000.
 		return eventId * EVENT_TASK_SCALE + landmark;
 
 	}
@@ -135,8 +134,8 @@ public class EventLocalService : IEventLocalService {
 	}
 
 	/// <summary>
-	/// Uses UnbiasedTime instead of the device clock. For limitType 1 the daily window excludes the
-	/// exact start minute and the exact end minute, and an end minute of 0 shuts the window at the
+	/// Uses UnbiasedTime instead of the device clock. For limitType 1 the daily window includes the
+	/// start minute and excludes the end minute, and an end minute of 0 shuts the window at the
 	/// start of that hour.
 	/// </summary>
 	public EventStatus GetEventStatus(EventInfo eventInstance)
@@ -164,7 +163,7 @@ public class EventLocalService : IEventLocalService {
 			return EventStatus.OPEN;
 		}
 
-		if (serverTime.Hour == eventInstance.dailyStartTimeHhour && serverTime.Minute > eventInstance.dailyStartTimeMinute)
+		if (serverTime.Hour == eventInstance.dailyStartTimeHhour && serverTime.Minute >= eventInstance.dailyStartTimeMinute)
 		{
 			return EventStatus.OPEN;
 		}
@@ -375,9 +374,7 @@ public class EventLocalService : IEventLocalService {
 
 			for (int j = 0; j < milestoneTaskSave.Count; ++j) {
 
-				// Only the landmark-0 task is matched, so only that one task of an event is
-				// removed when the event expires; tasks for later landmarks stay stored.
-				if (GetEventTaskIdByEventId (events [i].eventId, 0) == milestoneTaskSave [j].id) {
+				if (milestoneTaskSave [j].id / EVENT_TASK_SCALE == events [i].eventId) {
 
 					exist = true;
 
@@ -386,8 +383,6 @@ public class EventLocalService : IEventLocalService {
 						deleteList.Add (milestoneTaskSave [j]);
 
 					}
-
-					break;
 
 				}
 			}
@@ -668,7 +663,7 @@ public class EventLocalService : IEventLocalService {
 	public bool GetLastUpdateScoreParmSuccess() {
 
 		if (!PlayerPrefs.HasKey (EVENT_UPDATE_SCORE_SUCCESS_KEY)) {
-			PlayerPrefs.SetBool (EVENT_UPDATE_SCORE_SUCCESS_KEY,false, true);    
+			PlayerPrefs.SetBool (EVENT_UPDATE_SCORE_SUCCESS_KEY,true, true);    
 
 
 		}

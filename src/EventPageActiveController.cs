@@ -110,6 +110,10 @@ public class EventPageActiveController : MonoBehaviour
 
         // Computed once per refresh and passed to every GetEventLimitCount call below.
         bool isDateChange = this.eventLocalService.DateChange(EventLocalService.EVENT_LIMIT_DATE_CHANGE_PREFIX);
+        for (int i = 0; i < allEvents.Count; i++)
+        {
+            this.eventLocalService.GetEventLimitCount(allEvents[i], isDateChange);
+        }
 
         IList<EventInfo> dailyEvents = new List<EventInfo>();
         IList<EventInfo> outLineDailyEvents = new List<EventInfo>();

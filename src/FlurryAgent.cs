@@ -153,7 +153,7 @@ public class FlurryAgent
     /// Null parameters become an empty dictionary. A non-null dictionary is modified in place, so
     /// the caller's own dictionary gains the four automatic keys.
     /// </summary>
-    public static void logEvent(string eventId, IDictionary<string, string> parameters, bool timed)
+    public static void logEvent(string eventId, IDictionary<string, string> parameters = null, bool timed = false)
     {
         AndroidJavaClass playerClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject activity = playerClass.GetStatic<AndroidJavaObject>("currentActivity");

@@ -1,4 +1,5 @@
 using UnityEngine;
+using PlayerPrefs = PreviewLabs.PlayerPrefs;
 
 public class GameModeService : IGameModeService
 {

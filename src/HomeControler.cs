@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System;
 using System.Security.Policy;
+using PlayerPrefs = PreviewLabs.PlayerPrefs;
 
 public class HomeControler : MonoBehaviour {
 
@@ -29,6 +30,8 @@ public class HomeControler : MonoBehaviour {
     {
         NotificationCenter.DefaultCenter.AddObserver(this, NotificationConstant.UI_HOME_ACTIVE_SHOW);
         NotificationCenter.DefaultCenter.AddObserver(this, NotificationConstant.UI_HOME_ACTIVE_CLOSE);
+        NotificationCenter.DefaultCenter.AddObserver(this, NavigationController.UI_NAVIGATION_SHOW + NavigationStep.HOME_PAGE.ToString());
+        NotificationCenter.DefaultCenter.AddObserver(this, NavigationController.UI_NAVIGATION_HIDE + NavigationStep.HOME_PAGE.ToString());
         NotificationCenter.DefaultCenter.AddObserver(this, NotificationConstant.UI_GIVE_CLOSE_EVENT_MILESTONE_PRIZE);
         NotificationCenter.DefaultCenter.AddObserver(this, NotificationConstant.TASK_STATE_REFRESH);
         NotificationCenter.DefaultCenter.AddObserver(this, NotificationConstant.UI_HOME_SYSTEM_MAIL_SHOW);
@@ -403,6 +406,16 @@ public class HomeControler : MonoBehaviour {
                 }
             }
         }
+    }
+
+    public void UiNavigationShowHOME_PAGE()
+    {
+        HomeActiveShow();
+    }
+
+    public void UiNavigationHideHOME_PAGE()
+    {
+        HomeActiveClose();
     }
 
     public void HomeActiveClose()

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 public interface ITaskService {
 	
 	// 用于改变KMIndex对应Type的值，用于日常和成就KPI统计
-	void OnKPIChanged(string targetType, int amount);
+	void OnKPIChanged(string targetType, int amount = 1);
 	//添加活动中任务
 	void AddActiveTask (IList<int> AddTasksIdList);
 	//移除非活动中的任务

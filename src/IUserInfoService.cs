@@ -127,9 +127,9 @@ public interface IUserInfoService {
 	//召唤卡片免费钻石次数
 	int GetFreeDiamondCardCount ();
 	//增加召唤卡片免费金币次数
-	void AddFreeCoinCardCount (int delta, bool type);
+	void AddFreeCoinCardCount (int delta, bool type = true);
 	//增加召唤卡片免费钻石次数
-	void AddFreeDiamondCardCount (int delta, bool type);
+	void AddFreeDiamondCardCount (int delta, bool type = true);
 	//召唤卡片金币的价格
 	int GetCostCoinCardPrice ();
 	//召唤卡片钻石的价格

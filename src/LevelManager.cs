@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using PlayerPrefs = PreviewLabs.PlayerPrefs;
 /// <summary>
 /// Picks the next track segment from a three-level table: big group, then a random group variant
 /// within it, then a level name within the chosen group. Recent picks are avoided using a counter
@@ -347,6 +348,7 @@ public class LevelManager : MonoBehaviour
 			if(ta == null)
 			{
 				LoadLevelDataFromString(ServiceFactory.SharedFactory.GetDownLoadServer().Load("level_map"));
+				mapName = "level_map";
 			}
 			else
 			{

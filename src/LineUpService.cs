@@ -231,7 +231,7 @@ public class LineUpService : ILineUpService {
 		bool isWorldEvent = false;
 		EventInfo worldEventInfo;
 		// The detail page always applies event bonuses, even outside world mode.
-		if(ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() == GameMode.GAME_MODE_WORLD || isDetailPage) {
+		if(ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() == GameModeService.EVENT_MODE || isDetailPage) {
 			isWorldEvent = true;
 			int worldId =ServiceFactory.SharedFactory.GetEventLocalService().ReadLastUnderwayEventId ();
 			worldEventInfo = ServiceFactory.SharedFactory.GetEventLocalService().GetAssignEventInfo(worldId);

@@ -204,6 +204,10 @@ public class MarketPetController : MonoBehaviour {
 			}
 		}
 	}
+	public void RefreshTime()
+	{
+		MarketPetRefresh ();
+	}
 	//  免费金币抽宠物  ===========================================================================================================
 	public void FreeCoinPetButtonClick()
 	{

@@ -1574,7 +1574,7 @@ public class Player : MonoBehaviour
             UpdateScore();
         }
 
-        if (currentGameMode == (int)GameMode.infinite && lastHistoryScore != 0 && isNewRecordShow == false && score > lastHistoryScore && !isNeedPuaseDodgeStatus)
+        if (currentGameMode == (int)GameModeService.NORMAL_MODE && lastHistoryScore != 0 && isNewRecordShow == false && score > lastHistoryScore && !isNeedPuaseDodgeStatus)
         {
             isNewRecordShow = true;
             NotificationCenter.DefaultCenter.PostNotification(this, NotificationConstant.INGAME_NEW_RECORD_SHOW);
@@ -2691,7 +2691,7 @@ public class Player : MonoBehaviour
 
         // Interactive levels go straight to the defeat page with no rebirth countdown. Other modes
         // show the rebirth page after about 1.8 s.
-        if (gamemode == (int)GameMode.interactiveLevel)
+        if (gamemode == (int)GameModeService.CHALLANGE_MODE)
         {
             PreviewLabs.PlayerPrefs.Flush();
             NotificationCenter.DefaultCenter.PostNotification(this, NotificationConstant.INGAME_REBIRTH_PAGE_HIDE);
@@ -2782,7 +2782,7 @@ public class Player : MonoBehaviour
         int gamemode = ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode();
 
 
-        if (gamemode != (int)GameMode.interactiveLevel)
+        if (gamemode != (int)GameModeService.CHALLANGE_MODE)
         {
             GameObject resultRoot = GameObject.Find("ResultRoot");
 

@@ -178,8 +178,8 @@ public class PlayerPageState : MonoBehaviour {
 			transform.GetChild(0).transform.GetChild(8).gameObject.SetActive(true);//经验倍数预览
 			transform.GetChild(0).transform.GetChild(13).gameObject.SetActive(true);//进入到
 	
-			float multi = ServiceFactory.SharedFactory.GetGameDataService().GetCardScoreMultiplier(c.topStar, c.level + 1, c.characterId);
-			transform.GetChild(0).transform.GetChild(8).GetComponent<UILabel>().text = "[0072ca]分数加成 [-][fe660b]" + multi.ToString("f1") + "[-]";                
+			float nextMulti = ServiceFactory.SharedFactory.GetGameDataService().GetCardScoreMultiplier(c.topStar, c.level + 1, c.characterId);
+			transform.GetChild(0).transform.GetChild(8).GetComponent<UILabel>().text = "[0072ca]分数加成 [-][fe660b]" + nextMulti.ToString("f1") + "[-]";                
 			//加入一个引导，当玩家第一次升级成功的时候，会导致这个引导；所以现在判断条件是，当玩家卡片可以进入下一级。
 			if (ServiceFactory.SharedFactory.GetGuideService().GetGuideIndex() == -1 
 				&& !ServiceFactory.SharedFactory.GetGuideService().GetIsFirstLigtGuide(36)

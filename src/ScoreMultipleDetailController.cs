@@ -59,7 +59,7 @@ public class ScoreMultipleDetailController : MonoBehaviour {
 	{
 		FlurryAgent.logEvent ("SCORE_MULTIPLE_FLURRY_AGENT_OPEN_SCORE_MULTIPLE_PAGE", null, false);
 		//任务完成
-		TaskService taskSer = ServiceFactory.SharedFactory.GetTaskService ();
+		ITaskService taskSer = ServiceFactory.SharedFactory.GetTaskService ();
 		taskSer.OnKPIChanged (TaskService.TARGET_TYPE_LOOK_SCORE_ADDITION, 1);
 
 		//---  refresh data

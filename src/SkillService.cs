@@ -635,6 +635,7 @@ public class SkillService : ISkillService
                     }
                     if (item.enlargeGet != 0)
                     {
+                        Player.sharedPlayer().GetComponent<Enlarge>().OnEnlarge();
                         //直接可用
                     }
                     if (item.enlargeTimeadd != 0)

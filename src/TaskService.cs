@@ -921,7 +921,7 @@ public class TaskService : MonoBehaviour , ITaskService {
 
 		string GetDailyTaskDate()
 		{
-			string strDateTime = PlayerPrefs.GetString (DAILY_TASK_DATE_KEY);
+			string strDateTime = PlayerPrefs.GetString (DAILY_TASK_DATE_KEY, DateTime.MinValue.ToString ());
 			return strDateTime;
 		}
 

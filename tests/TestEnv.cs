@@ -12,7 +12,7 @@ public abstract class GameTest
 	protected GameTest()
 	{
 		EngineLoop.Reset();
-		string dir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+		string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(dir);
 		Application.persistentDataPath = dir;
 		PreviewLabs.PlayerPrefs.DeleteAll();

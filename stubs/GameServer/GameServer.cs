@@ -22,7 +22,7 @@ public static class GameServer
 
 	private const int GroupSize = 50;
 	private const int NearBy = 5;
-	private static readonly string resources = Path.Combine(AppContext.BaseDirectory, "Resources");
+	private static readonly string resources = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources");
 	private static readonly byte[] blankPicture = BlankPicture();
 	private static readonly Dictionary<int, Dictionary<string, Player>> players = new Dictionary<int, Dictionary<string, Player>>();
 	private static List<EventInfo> events;
@@ -46,7 +46,7 @@ public static class GameServer
 
 	public static void Start(string address, int socketPort, int httpPort)
 	{
-		events = (List<EventInfo>)Serializer.BytesToObject(File.ReadAllBytes(Path.Combine(resources, "EventInfoList.txt")), typeof(List<EventInfo>));
+		events = (List<EventInfo>)Serializer.BytesToObject(File.ReadAllBytes(System.IO.Path.Combine(resources, "EventInfoList.txt")), typeof(List<EventInfo>));
 		players.Clear();
 		socket = new TcpListener(IPAddress.Parse(address), socketPort);
 		socket.Start();
@@ -285,7 +285,7 @@ public static class GameServer
 	{
 		string path = context.Request.Url.AbsolutePath;
 		string name = path.Substring(path.LastIndexOf('/') + 1);
-		string file = Path.Combine(resources, name);
+		string file = System.IO.Path.Combine(resources, name);
 		byte[] body = null;
 		if (name == "Production_OpenApi.php")
 		{

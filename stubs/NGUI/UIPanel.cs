@@ -3,7 +3,6 @@ using UnityEngine;
 
 public class UIPanel : MonoBehaviour
 {
-	public float alpha = 1f;
 	public Vector2 clipOffset;
 	public Vector2 clipCenter;
 	public Vector2 clipSize;

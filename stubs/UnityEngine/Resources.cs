@@ -10,6 +10,7 @@ namespace UnityEngine
 	{
 		public byte[] bytes { get; }
 		public string text => Decode(bytes);
+		public override string ToString() => text;
 
 		public TextAsset() : this(new byte[0]) { }
 		internal TextAsset(byte[] bytes) { this.bytes = bytes; }

@@ -1,0 +1,4 @@
+public class DailyTask
+{
+	public string Desc;
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class ElfPositionFix : MonoBehaviour
+{
+    public void SetupElfPosition()
+    {
+    }
+
+    public void StartFollowPlayer()
+    {
+    }
+}

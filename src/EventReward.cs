@@ -1,0 +1,5 @@
+public class EventReward
+{
+	public string reT;
+	public int reC;
+}

@@ -1,0 +1,6 @@
+public enum EventType
+{
+	DAILY,
+	SPECIAL,
+	CAMPAIGN
+}

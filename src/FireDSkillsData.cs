@@ -1,0 +1,5 @@
+public class FireDSkillsData
+{
+	public SkillFiredType skillFiredType;
+	public float skillFiredCount;
+}

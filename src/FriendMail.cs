@@ -1,0 +1,6 @@
+public class FriendMail
+{
+	public int id;
+	public string giftType;
+	public int giftCount;
+}

@@ -1,0 +1,5 @@
+public class GetToolPermanetSkill
+{
+	public ToolPerManetSkillType permanetSkillUp;
+	public float addCount;
+}

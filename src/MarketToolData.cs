@@ -1,0 +1,5 @@
+public class MarketToolData
+{
+	public ToolInGame tool;
+	public int level;
+}

@@ -1,0 +1,5 @@
+public class Reward
+{
+	public string rewardType;
+	public int rewardCount;
+}

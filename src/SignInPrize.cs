@@ -1,0 +1,5 @@
+public class SignInPrize
+{
+	public string prizeTypeNumber;
+	public int count;
+}

@@ -1,0 +1,5 @@
+public class SkillBuff
+{
+	public int buffId;
+	public int buffDuration;
+}

@@ -1,0 +1,6 @@
+public class ToolInGameData
+{
+	public int costType;
+	public int price;
+	public float value;
+}

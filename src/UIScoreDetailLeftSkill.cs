@@ -1,0 +1,6 @@
+public class UIScoreDetailLeftSkill
+{
+	public int ID;
+	public string description;
+	public int typeFrom;
+}

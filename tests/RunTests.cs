@@ -1,0 +1,288 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class RunTests : GameTest
+{
+	public RunTests()
+	{
+		TaskService.ResetTaskService();
+	}
+
+	static GameObject Child(Transform parent, string name)
+	{
+		GameObject child = new GameObject(name);
+		child.transform.parent = parent;
+		return child;
+	}
+
+	/// <summary>Puts objects under a pooled name, as the scene's prefabs would give them.</summary>
+	static void Pool(string name, int count, params System.Type[] components)
+	{
+		for (int i = 0; i < count; i++)
+		{
+			GameObject o = new GameObject(name);
+			Child(o.transform, "particle").AddComponent<ParticleSystem>();
+			foreach (System.Type c in components)
+				o.AddComponent(c);
+			ObjectPool.DefaultObjectPool.returnObjectToPool(o);
+		}
+	}
+
+	/// <summary>
+	/// The run scene as far as the player needs it: the road rig (camera target, player, followers) on
+	/// a straight 400-unit road, the player's collider, model, effect holder and 57 audio sources, the
+	/// camera and the playing UI; then the preloader's Init and the countdown's speed.
+	/// </summary>
+	static Player Run()
+	{
+		GameObject rig = new GameObject("CameraRig");
+		Child(rig.transform, "Main Camera").AddComponent<Camera>().tag = "MainCamera";
+		new GameObject("PlayingUI");
+		Child(new GameObject("TianguangRoot").transform, "Tianguang");
+		Child(new GameObject("jieliEffect").transform, "effect");
+		new GameObject("SuperjumpMagnetTrigger").AddComponent<BoxCollider>();
+		new GameObject("road-sea-start");
+
+		GameObject momo = new GameObject("Momo");
+		GameObject cameraTarget = Child(momo.transform, "CameraTarget");
+		GameObject player = Child(momo.transform, "Player");
+		Child(player.transform, "PlayerNoumenon").AddComponent<BoxCollider>();
+		Child(player.transform, "1");
+		Child(player.transform, "2");
+		Transform bone = Child(Child(Child(player.transform, "model").transform, "body").transform, "bone").transform;
+		Child(bone, "0");
+		Child(bone, "1");
+		Child(bone, "effects");
+		Child(player.transform, "4");
+		for (int i = 0; i < 57; i++)
+			player.AddComponent<AudioSource>();
+		player.AddComponent<Player>();
+		player.AddComponent<Skip>();
+		foreach (string name in new[] { "SeaFollowerTrigger", "RoadFollowerTrigger" })
+		{
+			GameObject follower = Child(momo.transform, name);
+			follower.AddComponent<FollowCamera>().targetObject = cameraTarget;
+			follower.AddComponent<TurningCamera>();
+			follower.AddComponent<RoadFollower>();
+		}
+		Pool("particles/chidaoju", 3);
+		Pool("particles/shuangbeijinbi", 2);
+		Pool("particles/juesebianda", 2);
+		Pool("particles/hudun", 1);
+		Pool("particles/hudun_pengzhuangxiaoshi", 2);
+		Pool("coinEffect", 3);
+		Pool("Coin", 40, typeof(Magnet), typeof(Coin));
+
+		Player run = Player.sharedPlayer();
+		run.Init();
+		Path road = Child(new GameObject("road").transform, "path").AddComponent<Path>();
+		road.vertices = Enumerable.Range(0, 41).SelectMany(i => new[] { new Vector3(0, 0, i * 10), new Vector3(-1, 0, i * 10) }).ToArray();
+		run.roadFollower.speed = 20;
+		run.roadFollower.setPath(road);
+		run.roadFollower.setCurrentProportion(0);
+		EngineLoop.Step();
+		return run;
+	}
+
+	static Coin NewCoin()
+	{
+		GameObject coin = new GameObject("Coin");
+		coin.AddComponent<Magnet>();
+		return coin.AddComponent<Coin>();
+	}
+
+	static void Touch(Component pickup)
+	{
+		pickup.SendMessage("OnTriggerEnter", GameObject.Find("PlayerNoumenon").collider);
+	}
+
+	[Fact]
+	public void DoubleCoinCountsEachCoinTwiceForItsDuration()
+	{
+		Player player = Run();
+		DoubleCoinManager doubleCoin = player.GetComponent<DoubleCoinManager>();
+
+		Touch(NewCoin());
+		doubleCoin.OnDoubleCoin();
+		Touch(NewCoin());
+		Assert.Equal(1 + 2, player.coin);
+		Assert.Equal(2, player.doubleCoinGetCoins);
+
+		Assert.True(EngineLoop.RunUntil(() => doubleCoin.GetDuration() < 0, 60 * 9));
+		Assert.InRange(Time.time, 8f, 8.1f);
+		Touch(NewCoin());
+		Assert.Equal(1 + 2 + 1, player.coin);
+	}
+
+	[Fact]
+	public void AnEnlargedRunnerKnocksObstaclesAwayUntilTheEnlargeEnds()
+	{
+		Player player = Run();
+		Enlarge enlarge = player.GetComponent<Enlarge>();
+		Transform model = player.transform.GetChild(3);
+
+		enlarge.OnEnlarge();
+		EngineLoop.Run(30);
+		Assert.True(enlarge.isEnlarging());
+		Assert.Equal(2.5f, model.localScale.x, 3);
+
+		GameObject obstacle = new GameObject("rock");
+		BoxCollider hit = Child(obstacle.transform, "body").AddComponent<BoxCollider>();
+		player.Die(hit.gameObject, false);
+		Assert.False(player.crashDie);
+		Assert.False(hit.enabled);
+		EngineLoop.Run(70);
+		Assert.False(obstacle.activeSelf);
+		Assert.True(hit.enabled);
+
+		Assert.True(EngineLoop.RunUntil(() => !enlarge.isEnlarging(), 60 * 9));
+		Assert.False(player.enlargeInvincible);
+		EngineLoop.Run(30);
+		Assert.Equal(1f, model.localScale.x, 3);
+	}
+
+	[Fact]
+	public void ASkipHopsTheRunnerAlongTheCoinsItLaysAndHandsControlBack()
+	{
+		Player player = Run();
+		float groundLevel = player.currentGroundLevel;
+		float startProportion = player.roadFollower.getCurrentProportion();
+
+		player.SkipStart();
+		List<GameObject> coins = Object.FindObjectsOfType<Coin>().Where(c => c.isAutogenerated).Select(c => c.gameObject).ToList();
+		Assert.InRange(coins.Count, 10, 25);
+		List<Vector3> path = new List<Vector3>();
+		Assert.True(EngineLoop.RunUntil(() =>
+		{
+			path.Add(player.transform.position);
+			return !player.skipReady;
+		}, 60 * 12));
+
+		foreach (GameObject coin in coins)
+			Assert.True(path.Min(p => Vector3.Distance(p, coin.transform.position)) < 0.01f);
+		Assert.True(path.Max(p => p.y) > Player.seaHeight + 5);
+		Assert.True(player.roadFollower.getCurrentProportion() > startProportion + 0.25f);
+		Assert.True(player.isControl);
+		Assert.False(player.isFixedDt());
+		Assert.Equal(groundLevel, player.currentGroundLevel);
+	}
+
+	[Fact]
+	public void AfterAShieldCrashTheRunnerIsTurnedOntoTheGivenLane()
+	{
+		Player player = Run();
+		player.autoTurnerGivenPos = (int)LeftRightStatus.LEFT;
+		player.GetComponent<Shield>().OnShield();
+
+		player.Die(new GameObject("rock"), true);
+		Assert.True(player.isPause);
+		EngineLoop.Run(60);
+		Assert.False(player.isPause);
+		Assert.True(player.IsAutoTurning());
+		EngineLoop.Run(60);
+		Assert.Equal(LeftRightStatus.LEFT, player.leftRightStatus);
+		Assert.Equal(Player.WIDTH_LEFT, player.PositionX);
+		Assert.False(player.IsAutoTurning());
+	}
+
+	[Fact]
+	public void AnAutoTurnGoesStraightToTheAskedLaneAndNowhereWhenAlreadyOnIt()
+	{
+		Player player = Run();
+		player.putOnLeft();
+
+		AutoTurner.PutOnCorrectLane((int)LeftRightStatus.LEFT);
+		Assert.Equal(-1, player.leftRightDuration);
+
+		player.setFreezeLeftRight(true);
+		AutoTurner.PutOnCorrectLane((int)LeftRightStatus.RIGHT);
+		Assert.True(player.isFreezeLeftRight());
+		EngineLoop.Run(60);
+		Assert.Equal(LeftRightStatus.RIGHT, player.leftRightStatus);
+		Assert.Equal(Player.WIDTH_RIGHT, player.PositionX);
+	}
+
+	[Fact]
+	public void ToolTimersStandStillWhilePausedAndRestartOnASecondPickup()
+	{
+		Player player = Run();
+		DoubleCoinManager doubleCoin = player.GetComponent<DoubleCoinManager>();
+		Enlarge enlarge = player.GetComponent<Enlarge>();
+		doubleCoin.OnDoubleCoin();
+		enlarge.OnEnlarge();
+		EngineLoop.Run(60);
+		float held = doubleCoin.GetDuration();
+
+		NotificationCenter.DefaultCenter.PostNotification(null, NotificationConstant.INGAME_PAUSE_GAME);
+		EngineLoop.Run(600);
+		Assert.Equal(held, doubleCoin.GetDuration());
+		Assert.True(enlarge.isEnlarging());
+		Assert.Equal(2, player.coinMultiplier);
+
+		NotificationCenter.DefaultCenter.PostNotification(null, NotificationConstant.INGAME_RETURN_GAME);
+		doubleCoin.OnDoubleCoin();
+		Assert.Equal(0f, doubleCoin.GetDuration());
+
+		doubleCoin.KillDoubleCoin();
+		enlarge.KillEnlarge();
+		EngineLoop.Step();
+		Assert.True(doubleCoin.GetDuration() < 0);
+		Assert.False(enlarge.isEnlarging());
+		Assert.Equal(1, player.coinMultiplier);
+	}
+
+	[Fact]
+	public void APatternCoinIsHiddenWhileAGeneratedCoinGoesBackToThePoolClearWhenTakenOrLeftBehind()
+	{
+		Run();
+		Coin pattern = NewCoin();
+		Touch(pattern);
+		Assert.False(pattern.gameObject.activeSelf);
+		Assert.NotSame(pattern.gameObject, ObjectPool.DefaultObjectPool.GetObjectFromPool("Coin"));
+
+		Coin generated = ObjectPool.DefaultObjectPool.GetObjectFromPool("Coin").GetComponent<Coin>();
+		generated.isAutogenerated = true;
+		generated.GetComponent<Magnet>().Suck();
+		Touch(generated);
+		Coin again = ObjectPool.DefaultObjectPool.GetObjectFromPool("Coin").GetComponent<Coin>();
+		Assert.Same(generated, again);
+		Assert.False(again.isAutogenerated);
+		Assert.False(again.GetComponent<Magnet>().isSuck);
+		Assert.Equal(2, Player.sharedPlayer().coin);
+
+		Coin placed = ObjectPool.DefaultObjectPool.GetObjectFromPool("Coin").GetComponent<Coin>();
+		again.isAutogenerated = true;
+		NotificationCenter.DefaultCenter.PostNotification(null, NotificationConstant.INGAME_ON_REMOVE_AUTOGENERATED_COIN);
+		Assert.False(again.gameObject.activeSelf);
+		Assert.True(placed.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void TheRunnersModelBlinksWhileInvincibleAndTurnsItsParticlesOnAtALaneChange()
+	{
+		Player player = Run();
+		GameObject turnerObject = Child(player.transform.GetChild(3).GetChild(0), "character");
+		SwitchLaneParticleTurner turner = turnerObject.AddComponent<SwitchLaneParticleTurner>();
+		Renderer body = turnerObject.AddComponent<Renderer>();
+		ParticleSystem splash = Child(turnerObject.transform, "splash").AddComponent<ParticleSystem>();
+		EngineLoop.Step();
+
+		player.InvincibleStart(1f);
+		List<bool> shown = new List<bool>();
+		for (int i = 0; i < 30; i++)
+		{
+			EngineLoop.Step();
+			shown.Add(body.enabled);
+		}
+		Assert.Contains(false, shown);
+		Assert.Contains(true, shown);
+		Assert.True(EngineLoop.RunUntil(() => !player.isInvincible(), 120));
+		EngineLoop.Run(10);
+		Assert.True(body.enabled);
+
+		player.turnLeft();
+		Assert.True(splash.isPlaying);
+	}
+}
