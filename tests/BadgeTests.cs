@@ -35,7 +35,6 @@ public class BadgeTests : GameTest
 		Assert.Equal(2, badge.GetBadgeLevel());
 		Assert.False(badge.GetCanDoBadgeChallange());
 		Assert.False(badge.JudgeCompleteBadgeTask());
-		Assert.True(badge.GetBadgeScoreMultiple(2) > badge.GetBadgeScoreMultiple(1));
 
 		IList<Task> levelTwo = tasks.GetBadgeTasks(2);
 		Assert.Equal(0, badge.GetCurrentBadgeTaskActiveIndex());

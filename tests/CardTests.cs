@@ -54,7 +54,7 @@ public class CardTests : GameTest
 	public void FeedingCarriesExpOverALevelAndRemovesTheFedCards()
 	{
 		ICardService cards = ServiceFactory.SharedFactory.GetCardService();
-		int target = cards.CreateTargetCard(0, 1, 1);
+		int target = cards.CreateTargetCard(2, 1, 1);
 		IList<Card> food = new List<Card> { cards.GetCard(cards.CreateTargetCard(3, 5, 1)), cards.GetCard(cards.CreateTargetCard(3, 5, 1)) };
 		Assert.Equal(2000, cards.GetFeedCardsExpSum(food));
 		Assert.Equal(2, cards.GetUpgradeLevelPreview(target, food));
@@ -70,21 +70,21 @@ public class CardTests : GameTest
 	public void ATopLevelCardTakesNoExpAndEvolvesOnlyWithItsDuplicateBelowItsTopStar()
 	{
 		ICardService cards = ServiceFactory.SharedFactory.GetCardService();
-		int card = cards.CreateTargetCard(0, 10, 1);
+		int card = cards.CreateTargetCard(2, 10, 1);
 		int other = cards.CreateTargetCard(3, 1, 1);
 		cards.SetCardExp(card, 5000);
 		Assert.Equal((10, 0), (cards.GetCard(card).level, cards.GetCard(card).exp));
 		Assert.False(cards.CanGoToNextLevel(card));
 		Assert.False(cards.GoToNextStage(card, other));
 
-		int twin = cards.CreateTargetCard(0, 1, 1);
+		int twin = cards.CreateTargetCard(2, 1, 1);
 		Assert.True(cards.GoToNextStage(card, twin));
 		Assert.Equal(2, cards.GetCard(card).star);
 		Assert.Null(cards.GetCard(twin));
 
 		cards.SetCardExp(card, 1000000);
 		Assert.Equal((20, 0), (cards.GetCard(card).level, cards.GetCard(card).exp));
-		Assert.False(cards.GoToNextStage(card, cards.CreateTargetCard(0, 1, 1)));
+		Assert.False(cards.GoToNextStage(card, cards.CreateTargetCard(2, 1, 1)));
 	}
 
 	[Fact]
@@ -95,10 +95,10 @@ public class CardTests : GameTest
 		Assert.Equal(46, Regex.Matches(log, @"selected char ids (, \d+){1,5}\r?\n").Count);
 	}
 
-	// A screen object with three levels of six numbered children below it, each carrying a label.
+	// A screen object with four levels of six numbered children below it, each carrying a label.
 	internal static T BuildScreen<T>(params System.Action<GameObject>[] prepare) where T : Component
 	{
-		GameObject root = Node("screen", 3);
+		GameObject root = Node("screen", 4);
 		foreach (System.Action<GameObject> step in prepare)
 			step(root);
 		return root.AddComponent<T>();
