@@ -1,0 +1,18 @@
+using System.Collections.Generic;
+using Xunit;
+
+public class AnalyticsTests : GameTest
+{
+	[Fact]
+	public void AnEventCarriesTheTimeTheOpenIdThePushMapStepAndTheVersion()
+	{
+		var parameters = new Dictionary<string, string> { { "item", "t008" } };
+		FlurryAgent.logEvent("buy", parameters);
+
+		Assert.Equal("t008", parameters["item"]);
+		Assert.Equal(ServiceFactory.SharedFactory.GetUserService().GetUserOpenID(), parameters[FlurryAgent.OPEN_ID]);
+		Assert.Equal("1", parameters[FlurryAgent.PUSH_MAP_PROCESS_STEP]);
+		Assert.Equal(new TrackedBundleVersion().current.version, parameters[FlurryAgent.VERSION]);
+		Assert.True(parameters.ContainsKey(FlurryAgent.TIME_STAMP));
+	}
+}
