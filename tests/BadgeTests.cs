@@ -8,7 +8,6 @@ public class BadgeTests : GameTest
 
 	public BadgeTests()
 	{
-		TaskService.ResetTaskService();
 		tasks = ServiceFactory.SharedFactory.GetTaskService();
 		badge = ServiceFactory.SharedFactory.GetBadgeService();
 	}

@@ -12,7 +12,6 @@ public class EventLocalTests : GameTest
 
 	public EventLocalTests()
 	{
-		TaskService.ResetTaskService();
 		events = ServiceFactory.SharedFactory.GetEventLocalService();
 	}
 

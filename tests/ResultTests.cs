@@ -6,11 +6,6 @@ public class ResultTests : GameTest
 {
 	static ServiceFactory F => ServiceFactory.SharedFactory;
 
-	public ResultTests()
-	{
-		TaskService.ResetTaskService();
-	}
-
 	static GameObject Node(Transform parent, int labels = 0, string name = "node")
 	{
 		GameObject node = new GameObject(name);

@@ -5,11 +5,6 @@ using Xunit;
 
 public class RunTests : GameTest
 {
-	public RunTests()
-	{
-		TaskService.ResetTaskService();
-	}
-
 	static GameObject Child(Transform parent, string name)
 	{
 		GameObject child = new GameObject(name);

@@ -8,11 +8,6 @@ public class SkillTests : GameTest
 {
 	static ServiceFactory F => ServiceFactory.SharedFactory;
 
-	public SkillTests()
-	{
-		TaskService.ResetTaskService();
-	}
-
 	static int Card(int characterId) => F.GetCardService().CreateTargetCard(characterId, 1, 1);
 
 	static void Team(int[] characters, int pet = -1, int tail = -1)

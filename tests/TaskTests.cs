@@ -10,7 +10,6 @@ public class TaskTests : GameTest
 
 	public TaskTests()
 	{
-		TaskService.ResetTaskService();
 		tasks = ServiceFactory.SharedFactory.GetTaskService();
 		user = ServiceFactory.SharedFactory.GetUserInfoService();
 	}

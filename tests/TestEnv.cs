@@ -16,6 +16,7 @@ public abstract class GameTest
 		Directory.CreateDirectory(dir);
 		Application.persistentDataPath = dir;
 		PreviewLabs.PlayerPrefs.DeleteAll();
+		TaskService.ResetTaskService();
 		// No test reaches the server address the code names: it points at this machine.
 		GaltaLorService.IP = "127.0.0.1";
 		GaltaLorService.HTTP_IP = "http://127.0.0.1/";

@@ -5,11 +5,6 @@ public class ToolTests : GameTest
 {
 	static ServiceFactory F => ServiceFactory.SharedFactory;
 
-	public ToolTests()
-	{
-		TaskService.ResetTaskService();
-	}
-
 	[Fact]
 	public void ToolsAreStockedUpgradedAndUsedAndAMysteryBoxIsOpened()
 	{
