@@ -15,6 +15,7 @@ static class Program
 		string server = Environment.GetEnvironmentVariable("GAME_SERVER") ?? "127.0.0.1";
 		int at = rest.IndexOf("--server");
 		if (at >= 0 && at + 1 < rest.Count) { server = rest[at + 1]; rest.RemoveRange(at, 2); }
+		Environment.SetEnvironmentVariable("GAME_SERVER", server);
 		string behaviour = rest.Count > 0 ? rest[0] : Environment.GetEnvironmentVariable("HOST_BEHAVIOUR") ?? "MSDKLogin";
 		int frames = int.Parse(rest.Count > 1 ? rest[1] : Environment.GetEnvironmentVariable("HOST_FRAMES") ?? "300");
 
@@ -45,6 +46,7 @@ static class Program
 			int wait = (int)(i * dt * 1000 - clock.ElapsedMilliseconds);
 			if (wait > 0) Thread.Sleep(wait);
 		}
+		PlayerPrefs.Save(); // Unity writes its own PlayerPrefs when the application quits
 		Console.WriteLine("host: " + behaviour + " ran " + frames + " frames, level " + (Application.loadedLevelName ?? "(none)"));
 		return 0;
 	}

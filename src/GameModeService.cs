@@ -1,5 +1,4 @@
 using UnityEngine;
-using PlayerPrefs = PreviewLabs.PlayerPrefs;
 
 public class GameModeService : IGameModeService
 {

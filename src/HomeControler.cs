@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System;
 using System.Security.Policy;
-using PlayerPrefs = PreviewLabs.PlayerPrefs;
 
 public class HomeControler : MonoBehaviour {
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using PlayerPrefs = PreviewLabs.PlayerPrefs;
 /// <summary>
 /// Picks the next track segment from a three-level table: big group, then a random group variant
 /// within it, then a level name within the chosen group. Recent picks are avoided using a counter

@@ -177,11 +177,10 @@ public class SignInService : ISignInService
 	
 	/// <summary>
 	/// Must be called after SetSevenDaysModeSignIn: the count is 1-based, so with a count of 3 this
-	/// pays allSignInPrize[2]. A count of 0 throws. The index is not offset by the group, so it
-	/// always uses the first seven rows.
+	/// pays the third row of the current group's seven. A count of 0 throws.
 	/// </summary>
 	public void CollectSevenDaysModeSignPrize() {
-		SignInPrize signInPrizeReward = this.GetAllSignInPrize()[this.GetSevenDaysModeSignInTotalDays() - 1];
+		SignInPrize signInPrizeReward = this.GetAllSignInPrize()[this.GetSevenDaysModePrizeGroup() * 7 + this.GetSevenDaysModeSignInTotalDays() - 1];
 		ServiceFactory.SharedFactory.GetRewardService().CollectReward(signInPrizeReward.prizeTypeNumber, signInPrizeReward.count);
 		
 		

@@ -182,6 +182,7 @@ public class UIPreloader : MonoBehaviour
         DownLoadAssetbnudleManager a2 = gameObject.AddComponent<DownLoadAssetbnudleManager>();
         a2.downPathListInfo = downLoadListInfos;
         a2.downloadCompelete = new DownLoadAssetbnudleManager.DownLoadCompelete(DownCompetle);
+        a2.StartDown();
         // HideLoadingCover starts here without waiting for the content packs. DownCompetle starts
         // it a second time when the packs finish, so rank requests can go out twice.
         StartCoroutine(HideLoadingCover());

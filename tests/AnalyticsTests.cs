@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using Xunit;
 
 public class AnalyticsTests : GameTest
@@ -7,7 +9,13 @@ public class AnalyticsTests : GameTest
 	public void AnEventCarriesTheTimeTheOpenIdThePushMapStepAndTheVersion()
 	{
 		var parameters = new Dictionary<string, string> { { "item", "t008" } };
-		FlurryAgent.logEvent("buy", parameters);
+		var log = new StringWriter();
+		TextWriter console = Console.Out;
+		Console.SetOut(log);
+		try { FlurryAgent.logEvent("buy", parameters); }
+		finally { Console.SetOut(console); }
+
+		Assert.Contains("currentActivity.LogEvent(buy, java.util.HashMap, False)", log.ToString());
 
 		Assert.Equal("t008", parameters["item"]);
 		Assert.Equal(ServiceFactory.SharedFactory.GetUserService().GetUserOpenID(), parameters[FlurryAgent.OPEN_ID]);

@@ -31,11 +31,16 @@ public class SignInTests : GameTest
 	}
 
 	[Fact]
-	public void SevenDaysMoveToTheNextPrizeGroupAndANewMonthRestartsTheCount()
+	public void SevenDaysMoveToTheNextPrizeGroupWhosePrizeIsPaidAndANewMonthRestartsTheCount()
 	{
 		PreviewLabs.PlayerPrefs.SetInt(SignInService.SIGN_IN_SEVEN_DAYS_MODE_COMPLETE_TOTAL_DAYS_KEY, 7);
-		Assert.Same(signIn.GetAllSignInPrize()[7], signIn.GetCurrentSevenDaysModeSignPrize()[0]);
+		SignInPrize shown = signIn.GetCurrentSevenDaysModeSignPrize()[0];
+		Assert.Same(signIn.GetAllSignInPrize()[7], shown);
 		Assert.Equal(0, signIn.GetSevenDaysModeSignInTotalDays());
+		int coins = user.GetCoinCount();
+		signIn.SetSevenDaysModeSignIn();
+		signIn.CollectSevenDaysModeSignPrize();
+		Assert.Equal(coins + shown.count, user.GetCoinCount());
 
 		signIn.CheckMonthChange();
 		signIn.SetSignIn();

@@ -94,7 +94,7 @@ namespace Msdk
 			string openId = Account.Substring(Account.IndexOf(':') + 1);
 			RelationRet ret = new RelationRet();
 			ret.desc = string.Empty;
-			ret.persons.Add(new PersonInfo { nickName = openId, pictureSmall = openId + ".png" });
+			ret.persons.Add(new PersonInfo { nickName = openId, pictureSmall = "http://" + (Environment.GetEnvironmentVariable("GAME_SERVER") ?? "127.0.0.1") + "/" + openId + ".png" });
 			Notify("OnRelationNotify", ret);
 		}
 

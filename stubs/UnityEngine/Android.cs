@@ -1,4 +1,4 @@
-// Stand-in for Unity's Android bridge (engine not here): there is no Android here, calls do nothing and return defaults (Java objects come back inert).
+// Stand-in for Unity's Android bridge (engine not here): there is no Android here, each call is written to the log (class, method, plain arguments) and returns a default (Java objects come back inert).
 using System;
 
 #pragma warning disable CS8981
@@ -12,19 +12,23 @@ namespace UnityEngine
 
 	public class AndroidJavaObject : IDisposable
 	{
-		public AndroidJavaObject(string className, params object[] args) { }
+		readonly string className;
 
-		public void Call(string methodName, params object[] args) { }
-		public T Call<T>(string methodName, params object[] args) => Inert<T>();
-		public void CallStatic(string methodName, params object[] args) { }
-		public T CallStatic<T>(string methodName, params object[] args) => Inert<T>();
-		public T Get<T>(string fieldName) => Inert<T>();
-		public T GetStatic<T>(string fieldName) => Inert<T>();
+		public AndroidJavaObject(string className, params object[] args) { this.className = className; }
+
+		public void Call(string methodName, params object[] args) => Log(methodName, args);
+		public T Call<T>(string methodName, params object[] args) { Log(methodName, args); return Inert<T>(methodName); }
+		public void CallStatic(string methodName, params object[] args) => Log(methodName, args);
+		public T CallStatic<T>(string methodName, params object[] args) { Log(methodName, args); return Inert<T>(methodName); }
+		public T Get<T>(string fieldName) => Inert<T>(fieldName);
+		public T GetStatic<T>(string fieldName) => Inert<T>(fieldName);
 		public IntPtr GetRawObject() => IntPtr.Zero;
 		public IntPtr GetRawClass() => IntPtr.Zero;
 		public void Dispose() { }
 
-		static T Inert<T>() => typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(null) : default(T);
+		void Log(string methodName, object[] args) => Debug.Log("Android: " + className + "." + methodName + "(" + string.Join(", ", Array.ConvertAll(args, a => a is AndroidJavaObject o ? o.className : a)) + ")");
+
+		T Inert<T>(string member) => typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(className + "." + member) : default(T);
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject
