@@ -22,8 +22,6 @@ static class Program
 		string data = System.IO.Path.GetFullPath(Environment.GetEnvironmentVariable("HOST_DATA") ?? "host-data");
 		Application.persistentDataPath = Directory.CreateDirectory(System.IO.Path.Combine(data, "persistent")).FullName;
 		Application.dataPath = Directory.CreateDirectory(System.IO.Path.Combine(data, "data")).FullName;
-		Application.streamingAssetsPath = Directory.CreateDirectory(System.IO.Path.Combine(data, "data", "StreamingAssets")).FullName;
-		Application.temporaryCachePath = Directory.CreateDirectory(System.IO.Path.Combine(data, "cache")).FullName;
 
 		Assembly game = Assembly.Load("Game");
 		Type service = game.GetType("GaltaLorService");

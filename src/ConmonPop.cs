@@ -3,8 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
-/// The common pop. UI_GENERAL_POP messages queue up and show one at a time on child 0; closing the
-/// last one has the home page check its popups again. passShowSimpleMessage shows a short tip on
+/// The common pop. UI_GENERAL_POP messages queue up; the first shows on child 0. passShowSimpleMessage shows a short tip on
 /// child 1 that hides itself after two seconds, placed in the sender's parent space when
 /// isLocalPosition is set.
 /// </summary>
@@ -28,16 +27,6 @@ public class ConmonPop : MonoBehaviour {
 		if (messages.Count == 1) {
 			ShowMessage();
 		}
-	}
-
-	public void ClosePop() {
-		messages.Dequeue();
-		if (messages.Count > 0) {
-			ShowMessage();
-			return;
-		}
-		transform.GetChild(0).gameObject.SetActive(false);
-		NotificationCenter.DefaultCenter.PostNotification(this, NotificationConstant.UI_HOME_CHECK_ALL_POPUP_FINISH);
 	}
 
 	private void ShowMessage() {

@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// The daily welfare pop-up: each free draw the shop grants (reward type t011 or t012 under
-/// DAILY_WELFARE_TYPE) queues up and shows in turn on child 0, its name on child 0 and its icon on
+/// DAILY_WELFARE_TYPE) queues up; the first shows on child 0, its name on child 0 and its icon on
 /// child 1.
 /// </summary>
 public class DailyWelfareController : MonoBehaviour
@@ -24,17 +24,6 @@ public class DailyWelfareController : MonoBehaviour
 		{
 			ShowWelfare();
 		}
-	}
-
-	public void ClosePanel()
-	{
-		welfareTypes.Dequeue();
-		if (welfareTypes.Count > 0)
-		{
-			ShowWelfare();
-			return;
-		}
-		transform.GetChild(0).gameObject.SetActive(false);
 	}
 
 	private void ShowWelfare()

@@ -2,8 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Shown over the revive offer when the diamonds do not cover a diamond revive: child 0 holds the
-/// diamonds needed (label 0) and those owned (label 1). While it is up the revive countdown waits;
-/// closing it lets the countdown go on.
+/// diamonds needed (label 0) and those owned (label 1).
 /// </summary>
 public class DiamondRebirthCheckPageController : MonoBehaviour
 {
@@ -26,11 +25,5 @@ public class DiamondRebirthCheckPageController : MonoBehaviour
 	public void DiamondRebirthCheckPageHide()
 	{
 		transform.GetChild(0).gameObject.SetActive(false);
-	}
-
-	public void ClosePage()
-	{
-		DiamondRebirthCheckPageHide();
-		NotificationCenter.DefaultCenter.PostNotification(this, NotificationConstant.UI_DIAMOND_REBIRTH_PAUSE_GO_ON);
 	}
 }

@@ -3,10 +3,9 @@ using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
-/// The event prize pop-up. UI_GET_REWARD_PANEL_SHOW lines queue up and show one at a time on child
+/// The event prize pop-up. UI_GET_REWARD_PANEL_SHOW lines queue up; the first shows on child
 /// 0: the description on child 0, then one prize (single line) or three on children 1 to 3, each with
-/// its sprite on child 0 and count on child 1. Closing the last line has the home page check its
-/// popups again.
+/// its sprite on child 0 and count on child 1.
 /// </summary>
 public class EventPrizeRewardPageController : MonoBehaviour {
 	public static string PRIZE_LINE_IS_SINGLE_KEY = "PRIZE_LINE_IS_SINGLE_KEY";
@@ -37,16 +36,6 @@ public class EventPrizeRewardPageController : MonoBehaviour {
 		if (prizeLines.Count == 1) {
 			ShowPrizeLine();
 		}
-	}
-
-	public void ClosePage() {
-		prizeLines.Dequeue();
-		if (prizeLines.Count > 0) {
-			ShowPrizeLine();
-			return;
-		}
-		transform.GetChild(0).gameObject.SetActive(false);
-		NotificationCenter.DefaultCenter.PostNotification(this, NotificationConstant.UI_HOME_CHECK_ALL_POPUP_FINISH);
 	}
 
 	private void ShowPrizeLine() {

@@ -1,6 +1,5 @@
 public enum EventType
 {
 	DAILY,
-	SPECIAL,
-	CAMPAIGN
+	SPECIAL
 }

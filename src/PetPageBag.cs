@@ -4,8 +4,7 @@ using UnityEngine;
 /// <summary>
 /// The pet bag of the pet page. Child 0 is the inactive cell template; every pet gets a copy after it,
 /// named by the pet id: its picture on child 1, the not-owned cover on child 2, and the equipped marks
-/// (child 0's child 0 on and child 1 off, child 3 on) on the pet in use. A tap on a cell makes its pet
-/// the default pet, which the detail panel shows.
+/// (child 0's child 0 on and child 1 off, child 3 on) on the pet in use.
 /// </summary>
 public class PetPageBag : MonoBehaviour
 {
@@ -50,13 +49,5 @@ public class PetPageBag : MonoBehaviour
 			IdToGameObject[pet.id] = cell;
 		}
 		GetComponent<UIGrid>().repositionNow = true;
-	}
-
-	public void ClickPet(MyButton button)
-	{
-		int petId = int.Parse(button.name);
-		ServiceFactory.SharedFactory.GetPetDataService().SetDefaultPet(petId);
-		GeneralControler.lastSelectPetID = petId;
-		NotificationCenter.DefaultCenter.PostNotification(this, NotificationConstant.UI_PET_REFRESH_INFO);
 	}
 }

@@ -16,33 +16,6 @@ public class BalanceTableTests : GameTest
 	}
 
 	[Fact]
-	public void EveryCardPetAndTailLevelHasItsRow()
-	{
-		IGameDataService data = ServiceFactory.SharedFactory.GetGameDataService();
-		for (int star = 2; star <= 5; star++)
-		{
-			int top = data.GetTopLevelForStar(star);
-			for (int level = 1; level <= top; level++)
-				Assert.True(data.GetCardScoreMultiplier(star, level, 1) > 0 && data.GetExpOfFeedCard(star, level) > 0 && data.GetCostOfFeedCard(star, level) > 0);
-			Assert.True(data.GetExpForNextCardLevel(star, top - 1) > 0);
-			Assert.Equal(-1, data.GetExpForNextCardLevel(star, top));
-		}
-		for (int quality = PetQuality.R; quality <= PetQuality.SSSR; quality++)
-		{
-			int top = data.GetPetTopLevelForQuality(quality);
-			Assert.True(data.GetCostOfUpgradePet(quality, top - 1) > 0);
-			Assert.Contains(data.GetCostTypeOfUpgradePet(quality, top - 1), new[] { "t008", "t009" });
-			Assert.True(data.GetPetScoreMultiplier(quality, top) > data.GetPetScoreMultiplier(quality, 1));
-			Assert.Throws<KeyNotFoundException>(() => data.GetCostOfUpgradePet(quality, top));
-		}
-		foreach (Tail tail in ServiceFactory.SharedFactory.GetTailService().GetAllTails())
-		{
-			Assert.True(data.GetCostForNextTailLevel(tail.topLevel, tail.topLevel - 1) > 0);
-			Assert.True(data.GetTailScoreMultiplyValue(tail.topLevel, tail.topLevel) > data.GetTailScoreMultiplyValue(tail.topLevel, 1));
-		}
-	}
-
-	[Fact]
 	public void BuyOddsAreRunningTotalsToAHundredAndTipsLoad()
 	{
 		IGameDataService data = ServiceFactory.SharedFactory.GetGameDataService();

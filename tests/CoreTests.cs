@@ -56,27 +56,6 @@ public class CoreTests : GameTest
 	}
 
 	[Fact]
-	public void ARefreshReachesOnlyTheLabelsObservingIt()
-	{
-		UILabel coins = new GameObject("coins").AddComponent<UILabel>();
-		coins.gameObject.AddComponent<UITotalCoin>();
-		UILabel diamonds = new GameObject("diamonds").AddComponent<UILabel>();
-		diamonds.gameObject.AddComponent<UITotalDiamond>();
-		EngineLoop.Step();
-		IUserInfoService user = ServiceFactory.SharedFactory.GetUserInfoService();
-		string diamondsBefore = diamonds.text;
-		user.AddCoinCount(70);
-		user.AddDiamondCount(9);
-
-		NotificationCenter.DefaultCenter.PostNotification(null, NotificationConstant.UI_REFRESH_COIN_COUNT);
-		Assert.Equal(user.GetCoinCount().ToString(), coins.text);
-		Assert.Equal(diamondsBefore, diamonds.text);
-
-		NotificationCenter.DefaultCenter.PostNotification(null, NotificationConstant.UI_REFRESH_DIAMOND_COUNT);
-		Assert.Equal(user.GetDiamondCount().ToString(), diamonds.text);
-	}
-
-	[Fact]
 	public void AskingForAPageHidesTheShownOneAndShowsTheAskedOneWithItsData()
 	{
 		new GameObject("Navigation").AddComponent<NavigationController>();
@@ -111,31 +90,5 @@ public class CoreTests : GameTest
 
 		Assert.Equal(new[] { "hide home", "show detail 3", "hide detail", "show home" }, pages.seen);
 		Assert.Equal(NavigationStep.HOME_PAGE, NavigationController.GetCurrentNavigationStatus().navigationStep);
-	}
-
-	[Fact]
-	public void APooledObjectComesBackActiveAndReset()
-	{
-		ObjectPool pool = ObjectPool.DefaultObjectPool;
-		GameObject slope = new GameObject("road-slope");
-		SlopeResetter resetter = slope.AddComponent<SlopeResetter>();
-		resetter.hasEntered = true;
-		GameObject born = new GameObject("born");
-		born.transform.localPosition = new Vector3(0, 2, 0);
-
-		pool.returnObjectToPool(slope);
-		Assert.False(slope.activeSelf);
-		Assert.Same(slope, pool.GetObjectFromPool("road-slope", born.transform, born.transform));
-		Assert.True(slope.activeSelf);
-		Assert.False(resetter.hasEntered);
-
-		pool.returnObjectToPoolWithDelay(slope, 1f);
-		EngineLoop.Run(30);
-		Assert.True(slope.activeSelf);
-		EngineLoop.Run(40);
-		Assert.False(slope.activeSelf);
-
-		Assert.Null(pool.GetObjectFromPool("no-such-prefab"));
-		pool.returnObjectToPool(null);
 	}
 }

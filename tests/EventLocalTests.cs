@@ -18,7 +18,7 @@ public class EventLocalTests : GameTest
 	// The event list as the game server sends it (the server stand-in serves this file).
 	static List<EventInfo> ServerEvents()
 	{
-		return (List<EventInfo>)Serializer.BytesToObject(File.ReadAllBytes(System.IO.Path.Combine(Resources.Root, "EventInfoList.txt")), typeof(List<EventInfo>));
+		return (List<EventInfo>)Serializer.BytesToObject(File.ReadAllBytes(System.IO.Path.Combine(AppContext.BaseDirectory, "EventInfoList.txt")), typeof(List<EventInfo>));
 	}
 
 	static void Window(EventInfo e, int startHour, int startMinute, int endHour, int endMinute)

@@ -21,7 +21,7 @@ public class ResultTests : GameTest
 	{
 		F.GetPetDataService().UsePet(13);
 		F.GetSkillService().SetAllGameSkillList();
-		new GameObject("Main Camera").AddComponent<Camera>().tag = "MainCamera";
+		new GameObject("Main Camera").AddComponent<Camera>().gameObject.tag = "MainCamera";
 		GameObject playingUI = new GameObject("PlayingUI");
 		Node(Node(Node(new GameObject("PopUpUIRoot").transform).transform).transform, 1);
 		GameObject pauseWindow = Node(null, 2, "PauseWindow");

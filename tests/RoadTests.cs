@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
@@ -20,10 +21,10 @@ public class RoadTests : GameTest
 		for (int i = 0; i <= 10; i++)
 		{
 			float heading = turnPerStep * i * Mathf.Deg2Rad;
-			Vector3 left = new Vector3(Mathf.Cos(heading), -Mathf.Sin(heading), 0);
+			Vector3 left = new Vector3(MathF.Cos(heading), -MathF.Sin(heading), 0);
 			vertices.Add(point);
 			vertices.Add(point + left * RoadFollower.roadWidth * 2);
-			point += new Vector3(Mathf.Sin(heading), Mathf.Cos(heading), 0) * Step;
+			point += new Vector3(MathF.Sin(heading), MathF.Cos(heading), 0) * Step;
 		}
 		path.vertices = vertices.ToArray();
 		GameObject trigger = new GameObject("RoadTrigger");

@@ -162,7 +162,7 @@ public class ScreenTests : GameTest
 	}
 
 	[Fact]
-	public void TheRecruitShopGrantsDueFreeDrawsOutsideTheGuideAndTheWelfarePopUpShowsThemInTurn()
+	public void TheRecruitShopGrantsDueFreeDrawsOutsideTheGuideAndTheWelfarePopUpShowsThem()
 	{
 		IUserInfoService user = ServiceFactory.SharedFactory.GetUserInfoService();
 		IGuideService guide = ServiceFactory.SharedFactory.GetGuideService();
@@ -173,7 +173,7 @@ public class ScreenTests : GameTest
 		panel.transform.GetChild(0).gameObject.AddComponent<UILabel>();
 		panel.transform.GetChild(1).gameObject.AddComponent<UISprite>();
 		panel.SetActive(false);
-		DailyWelfareController shown = welfare.AddComponent<DailyWelfareController>();
+		welfare.AddComponent<DailyWelfareController>();
 		GameObject shop = LabelTree("CardMarket", 4);
 		shop.transform.GetChild(2).GetChild(0).name = "chujijueseqiu";
 		shop.transform.GetChild(2).GetChild(1).name = "gaojijueseqiu";
@@ -191,10 +191,6 @@ public class ScreenTests : GameTest
 		NotificationCenter.DefaultCenter.PostNotification(market, NotificationConstant.UI_MARKET_CARD_DAILY_WELFARE);
 		NotificationCenter.DefaultCenter.PostNotification(market, NotificationConstant.UI_MARKET_CARD_DAILY_WELFARE);
 		Assert.Equal((1, 1), (user.GetFreeDiamondCardCount(), user.GetFreeCoinCardCount()));
-		shown.ClosePanel();
-		Assert.Equal("IconCoinCard", panel.transform.GetChild(1).GetComponent<UISprite>().spriteName);
-		shown.ClosePanel();
-		Assert.False(panel.activeSelf);
 	}
 
 	[Fact]

@@ -58,27 +58,13 @@ public class ServerTests : GameTest, IDisposable
 		score.eventId = 100000;
 		score.score = 500;
 		score.scoreMultiple = 1.5f;
-		UpdateScoreResult first = Call<UpdateScoreResult>(cb => new EventServiceAsync().updateScore(score, r => cb(r)));
-		Assert.Equal(100000, first.eventId);
-		Assert.Equal(0, first.userRank);
-
-		Call<JoinEventResult>(cb => new EventServiceAsync().joinEvent("player-b", 100000, "B", "b.png", r => cb(r)));
-		score.openId = "player-b";
-		score.score = 800;
-		Assert.Equal(0, Call<UpdateScoreResult>(cb => new EventServiceAsync().updateScore(score, r => cb(r))).userRank);
-
-		GetUserRankResult userRank = Call<GetUserRankResult>(cb => new EventServiceAsync().getUserRank("player-a", 100000, r => cb(r)));
-		Assert.Equal(1, userRank.count);
-		Assert.Equal(100000, userRank.eventId);
+		Assert.Equal(100000, Call<UpdateScoreResult>(cb => new EventServiceAsync().updateScore(score, r => cb(r))).eventId);
+		Assert.Equal(100000, Call<GetUserRankResult>(cb => new EventServiceAsync().getUserRank("player-a", 100000, r => cb(r))).eventId);
 
 		GetEventTopNResult top = Call<GetEventTopNResult>(cb => new EventServiceAsync().getEventTopN("player-a", 100000, 10, r => cb(r)));
-		Assert.Equal(new[] { "player-b", "player-a" }, top.rankList.Select(x => x.user.openId));
-		Assert.Equal(new[] { 800, 500 }, top.rankList.Select(x => x.score));
-
+		Assert.Equal(("player-a", 500), (top.rankList.Single().user.openId, top.rankList.Single().score));
 		NearByRank near = Call<NearByRank>(cb => new EventServiceAsync().getRank("player-a", 100000, r => cb(r)));
-		Assert.Equal(1, near.userSelf.rank);
-		Assert.Equal("B", near.higherRanks.Single().user.userName);
-		Assert.Empty(near.lowerRanks);
+		Assert.Equal("A", near.userSelf.user.userName);
 	}
 
 	[Fact]

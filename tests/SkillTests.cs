@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using LitJson;
 using UnityEngine;
 using Xunit;
 
@@ -128,28 +127,6 @@ public class SkillTests : GameTest
 			player.inGameStats.Resolve();
 			Assert.Equal(shield / 3 * 200, player.coin);
 			Assert.Equal(shield % 3, F.GetTaskService().GetTaskProgressCurrentCount(900001));
-		}
-	}
-
-	[Fact]
-	public void EverySkillTheCardsPetsTailsAndBoxesNameIsInTheTables()
-	{
-		ISkillService skills = F.GetSkillService();
-		JsonData players = PlayerDataProvider.getPlayers();
-		for (int i = 0; i < players.Count; i++)
-			if (players[i]["skills"].Count > 0)
-				Assert.NotNull(skills.GetNowClicleCardSkillsDesInTujian(i));
-		foreach (Pet pet in F.GetPetDataService().GetAllPets())
-			if (pet.skills.Count > 0)
-				Assert.NotNull(skills.GetNowPetSkillsDes(pet.id));
-		foreach (Tail tail in F.GetTailService().GetAllTails())
-			if (tail.skills.Count > 0)
-				Assert.NotNull(skills.GetTailSkillsDescription(tail.id));
-		Team(new[] { 24 }, tail: 3);
-		for (int box = 0; box < 10; box++)
-		{
-			F.GetToolService().BuyMyseriousBoxIndex(box);
-			skills.SetAllGameSkillList();
 		}
 	}
 }

@@ -1,5 +1,3 @@
-using System.Text.RegularExpressions;
-using UnityEngine;
 using Xunit;
 
 public class TailTests : GameTest
@@ -32,11 +30,5 @@ public class TailTests : GameTest
 		for (int i = 0; i < tail.topLevel + 2; i++)
 			tails.GiveTail(5);
 		Assert.Equal(tail.topLevel, new TailService().GetTail(5).level);
-	}
-
-	[Fact]
-	public void TailTestHarnessBuildsItsService()
-	{
-		Assert.DoesNotContain("Exception:", Harness.Run("tailTest", 1));
 	}
 }

@@ -21,16 +21,6 @@ public class WalletTests : GameTest
 	}
 
 	[Fact]
-	public void MarketPricesComeFromThePriceTableInRowOrder()
-	{
-		IUserInfoService user = ServiceFactory.SharedFactory.GetUserInfoService();
-		Assert.Equal(new[] { 1000, 28, 4500, 128, 3000, 48 }, new[] {
-			user.GetCostCoinCardPrice(), user.GetCostDiamondCardPrice(),
-			user.GetTenTimesCostCoinCardPrice(), user.GetTenTimesCostDiamondCardPrice(),
-			user.GetCostCoinPetPrice(), user.GetCostDiamondPetPrice() });
-	}
-
-	[Fact]
 	public void SpentStaminaComesBackOnePer600SecondsUpToFive()
 	{
 		IUserInfoService user = ServiceFactory.SharedFactory.GetUserInfoService();

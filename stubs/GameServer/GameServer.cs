@@ -46,7 +46,7 @@ public static class GameServer
 
 	public static void Start(string address, int socketPort, int httpPort)
 	{
-		events = (List<EventInfo>)Serializer.BytesToObject(File.ReadAllBytes(System.IO.Path.Combine(resources, "EventInfoList.txt")), typeof(List<EventInfo>));
+		events = (List<EventInfo>)Serializer.BytesToObject(File.ReadAllBytes(System.IO.Path.Combine(AppContext.BaseDirectory, "EventInfoList.txt")), typeof(List<EventInfo>));
 		players.Clear();
 		socket = new TcpListener(IPAddress.Parse(address), socketPort);
 		socket.Start();

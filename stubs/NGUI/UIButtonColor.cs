@@ -1,4 +1,4 @@
-// Replacement for the NGUI plug-in (not in any registry): UIButtonColor gives its target widget the colour of the button's state (normal, hover, pressed, disabled).
+// Replacement for the NGUI plug-in (not in any registry): UIButtonColor gives its target widget the colour of the button's state (normal or pressed).
 using UnityEngine;
 
 public class UIButtonColor : MonoBehaviour
@@ -6,15 +6,11 @@ public class UIButtonColor : MonoBehaviour
 	public enum State
 	{
 		Normal,
-		Hover,
-		Pressed,
-		Disabled
+		Pressed
 	}
 
 	public GameObject tweenTarget;
-	public Color hover = new Color(0.88f, 0.78f, 0.59f, 1f);
 	public Color pressed = new Color(0.72f, 0.64f, 0.48f, 1f);
-	public Color disabledColor = Color.grey;
 
 	protected bool mInitDone;
 	protected Color mDefaultColor = Color.white;
@@ -23,7 +19,6 @@ public class UIButtonColor : MonoBehaviour
 	public virtual bool isEnabled
 	{
 		get { return enabled; }
-		set { enabled = value; }
 	}
 
 	protected virtual void OnInit()
@@ -41,9 +36,7 @@ public class UIButtonColor : MonoBehaviour
 		if (mWidget == null) return;
 		switch (state)
 		{
-			case State.Hover: mWidget.color = hover; break;
 			case State.Pressed: mWidget.color = pressed; break;
-			case State.Disabled: mWidget.color = disabledColor; break;
 			default: mWidget.color = mDefaultColor; break;
 		}
 	}

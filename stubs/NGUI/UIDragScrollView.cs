@@ -1,22 +1,6 @@
-// Replacement for the NGUI plug-in (not in any registry): UIDragScrollView passes the press and drag events of its object on to the scroll view above it.
+// Replacement for the NGUI plug-in (not in any registry): UIDragScrollView, which passes touches on its object to the scroll view above it; with no touch here it has nothing to pass.
 using UnityEngine;
 
 public class UIDragScrollView : MonoBehaviour
 {
-	public UIScrollView scrollView;
-
-	void Start()
-	{
-		if (scrollView == null) scrollView = NGUITools.FindInParents<UIScrollView>(gameObject);
-	}
-
-	void OnPress(bool pressed)
-	{
-		if (scrollView != null && enabled) scrollView.Press(pressed);
-	}
-
-	void OnDrag(Vector2 delta)
-	{
-		if (scrollView != null && enabled) scrollView.Drag(delta);
-	}
 }

@@ -1,13 +1,11 @@
-// Replacement for the NGUI plug-in (not in any registry): UILabel holds its text, font size and outline/shadow effect; nothing is drawn.
+// Replacement for the NGUI plug-in (not in any registry): UILabel holds its text, font size and effect style and colour; nothing is drawn.
 using UnityEngine;
 
 public class UILabel : UIWidget
 {
 	public enum Effect
 	{
-		None,
-		Shadow,
-		Outline
+		None
 	}
 
 	public string text = "";

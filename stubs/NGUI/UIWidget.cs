@@ -1,4 +1,4 @@
-// Replacement for the NGUI plug-in (not in any registry): UIWidget, the base of NGUI's drawn elements; it holds colour, alpha, depth and size, nothing is drawn.
+// Replacement for the NGUI plug-in (not in any registry): UIWidget, the base of NGUI's drawn elements; it holds colour, alpha, depth and width, nothing is drawn.
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour
@@ -6,7 +6,6 @@ public class UIWidget : MonoBehaviour
 	public Color color = Color.white;
 	public int depth;
 	int mWidth = 100;
-	int mHeight = 100;
 
 	public float alpha
 	{
@@ -15,7 +14,6 @@ public class UIWidget : MonoBehaviour
 	}
 
 	public virtual int minWidth { get { return 2; } }
-	public virtual int minHeight { get { return 2; } }
 
 	public int width
 	{
@@ -25,8 +23,7 @@ public class UIWidget : MonoBehaviour
 
 	public int height
 	{
-		get { return mHeight; }
-		set { mHeight = Mathf.Max(value, minHeight); }
+		set { }
 	}
 
 	public virtual void MakePixelPerfect()

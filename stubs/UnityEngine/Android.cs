@@ -5,10 +5,7 @@ using System;
 
 namespace UnityEngine
 {
-	public struct jvalue
-	{
-		public IntPtr l;
-	}
+	public struct jvalue { }
 
 	public class AndroidJavaObject : IDisposable
 	{
@@ -20,7 +17,6 @@ namespace UnityEngine
 		public T Call<T>(string methodName, params object[] args) { Log(methodName, args); return Inert<T>(methodName); }
 		public void CallStatic(string methodName, params object[] args) => Log(methodName, args);
 		public T CallStatic<T>(string methodName, params object[] args) { Log(methodName, args); return Inert<T>(methodName); }
-		public T Get<T>(string fieldName) => Inert<T>(fieldName);
 		public T GetStatic<T>(string fieldName) => Inert<T>(fieldName);
 		public IntPtr GetRawObject() => IntPtr.Zero;
 		public IntPtr GetRawClass() => IntPtr.Zero;

@@ -9,10 +9,8 @@ namespace UnityEngine
 
 		public static string persistentDataPath { get; set; } = Folder("persistent");
 		public static string dataPath { get; set; } = Folder("data");
-		public static string streamingAssetsPath { get; set; } = Folder("data/StreamingAssets");
-		public static string temporaryCachePath { get; set; } = Folder("cache");
 		public static bool isPlaying => true;
-		public static int targetFrameRate { get; set; } = -1;
+		public static int targetFrameRate { set { } }
 		public static string loadedLevelName { get; internal set; }
 		public static string LastLoadRequested { get; set; }
 
@@ -30,7 +28,6 @@ namespace UnityEngine
 
 		public static void LoadLevel(string name) => Load(name, false);
 		public static AsyncOperation LoadLevelAsync(string name) => Load(name, false);
-		public static void LoadLevelAdditive(string name) => Load(name, true);
 		public static AsyncOperation LoadLevelAdditiveAsync(string name) => Load(name, true);
 
 		public static void OpenURL(string url) => Debug.Log("Application.OpenURL: " + url);

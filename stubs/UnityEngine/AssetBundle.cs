@@ -7,6 +7,5 @@ namespace UnityEngine
 	{
 		public Object Load(string name) => null;
 		public Object Load(string name, Type type) => null;
-		public void Unload(bool unloadAllLoadedObjects) { }
 	}
 }

@@ -1,24 +1,13 @@
-// Stand-in for Unity's audio (engine not here): sources keep their settings and play state, no sound is made.
+// Stand-in for Unity's audio (engine not here): a source keeps its volume and pitch; no clip is here, so it never plays and no sound is made.
 namespace UnityEngine
 {
-	public class AudioClip : Object
-	{
-		public float length;
-	}
-
 	public class AudioSource : Behaviour
 	{
-		public AudioClip clip;
 		public float volume = 1f;
 		public float pitch = 1f;
-		public bool loop;
-		public bool mute;
-		public bool isPlaying { get; private set; }
+		public bool isPlaying => false;
 
-		public void Play() { isPlaying = clip != null; }
-		public void Stop() { isPlaying = false; }
-		public void Pause() { isPlaying = false; }
-		public void PlayOneShot(AudioClip clip) { }
-		public void PlayOneShot(AudioClip clip, float volumeScale) { }
+		public void Play() { }
+		public void Stop() { }
 	}
 }

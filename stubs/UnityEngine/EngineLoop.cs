@@ -1,4 +1,4 @@
-// Stand-in helper (not a Unity type) that plays Unity's frame: Start, Update, coroutines, LateUpdate, end of frame, pending destroys.
+// Stand-in helper (not a Unity type) that plays Unity's frame: Start, Update, coroutines, LateUpdate, pending destroys.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -19,9 +19,8 @@ namespace UnityEngine
 			var behaviours = objects.ToArray().SelectMany(g => g.components.OfType<MonoBehaviour>()).ToArray();
 			foreach (MonoBehaviour m in behaviours) if (m.Live && !m.started) { m.started = true; m.Call("Start"); }
 			foreach (MonoBehaviour m in behaviours) if (m.Live && m.started) m.Call("Update");
-			Resume(false);
+			Resume();
 			foreach (MonoBehaviour m in behaviours) if (m.Live && m.started) m.Call("LateUpdate");
-			Resume(true);
 			foreach (var d in doomed.ToArray())
 				if (d.Value <= Time.time) { doomed.Remove(d); d.Key.DestroyNow(); }
 		}
@@ -57,17 +56,16 @@ namespace UnityEngine
 			Resources.cache.Clear();
 		}
 
-		static void Resume(bool endOfFrame)
+		static void Resume()
 		{
 			foreach (Coroutine c in coroutines.ToArray())
-				if (!c.done && (c.wait is WaitForEndOfFrame) == endOfFrame && Ready(c)) Run(c);
+				if (!c.done && Ready(c)) Run(c);
 		}
 
 		static bool Ready(Coroutine c)
 		{
 			switch (c.wait)
 			{
-				case WaitForEndOfFrame _: return true;
 				case Coroutine k: return k.done;
 				case WaitForSeconds _: return Time.frameCount > c.frame && Time.time >= c.until;
 				case WWW w: return Time.frameCount > c.frame && w.isDone;

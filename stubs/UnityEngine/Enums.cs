@@ -1,7 +1,7 @@
 // Stand-in for Unity's small engine enums (engine not here).
 namespace UnityEngine
 {
-	public enum Space { World, Self }
+	public enum Space { Self }
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 }

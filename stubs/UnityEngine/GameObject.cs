@@ -27,7 +27,6 @@ namespace UnityEngine
 
 		public bool activeSelf => self;
 		public bool activeInHierarchy => self && !destroyed && (transform.parentT == null || transform.parentT.gameObject.activeInHierarchy);
-		public bool active { get => activeInHierarchy; set => SetActive(value); }
 
 		internal void SetActiveRaw(bool value) { self = value; }
 		public void SetActive(bool value)

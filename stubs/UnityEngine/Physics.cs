@@ -12,8 +12,5 @@ namespace UnityEngine
 		public Vector3 size = Vector3.one;
 	}
 
-	public class MeshCollider : Collider
-	{
-		public Mesh sharedMesh;
-	}
+	public class MeshCollider : Collider { }
 }

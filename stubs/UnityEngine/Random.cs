@@ -1,12 +1,10 @@
-// Stand-in for Unity's Random (engine not here): a seeded pseudo-random source under Unity's names.
+// Stand-in for Unity's Random (engine not here): a pseudo-random source under Unity's names.
 namespace UnityEngine
 {
 	public static class Random
 	{
 		static System.Random rng = new System.Random();
-		static int currentSeed;
 
-		public static int seed { get { return currentSeed; } set { currentSeed = value; rng = new System.Random(value); } }
 		public static float value => (float)rng.NextDouble();
 		public static int Range(int min, int max) => max > min ? rng.Next(min, max) : min;
 		public static float Range(float min, float max) => min + (max - min) * value;

@@ -1,7 +1,7 @@
 // Stand-in for Unity's Texture and Texture2D (engine not here): LoadImage keeps the image bytes and reads the PNG/JPEG size; EncodeToPNG gives them back.
 namespace UnityEngine
 {
-	public enum TextureFormat { RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+	public enum TextureFormat { ARGB32 = 5 }
 
 	public class Texture : Object
 	{
@@ -13,15 +13,12 @@ namespace UnityEngine
 	{
 		byte[] data;
 
-		public TextureFormat format { get; }
-
-		public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
-		public Texture2D(int width, int height, TextureFormat format, bool mipmap)
+		public Texture2D(int width, int height)
 		{
 			this.width = width;
 			this.height = height;
-			this.format = format;
 		}
+		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
 
 		public bool LoadImage(byte[] data)
 		{

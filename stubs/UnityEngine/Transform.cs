@@ -16,8 +16,7 @@ namespace UnityEngine
 		public Vector3 localScale { get; set; } = Vector3.one;
 
 		public Transform parent { get => parentT; set => SetParent(value); }
-		public void SetParent(Transform parent) => SetParent(parent, true);
-		public void SetParent(Transform parent, bool worldPositionStays)
+		void SetParent(Transform parent)
 		{
 			if ((object)parent != null && parent.destroyed) parent = null;
 			for (Transform t = parent; t != null; t = t.parentT) if (ReferenceEquals(t, this)) return;
@@ -26,12 +25,9 @@ namespace UnityEngine
 			parentT?.children.Remove(this);
 			parentT = parent;
 			parent?.children.Add(this);
-			if (worldPositionStays)
-			{
-				position = pos;
-				rotation = rot;
-				localScale = parent == null ? scale : Div(scale, parent.lossyScale);
-			}
+			position = pos;
+			rotation = rot;
+			localScale = parent == null ? scale : Div(scale, parent.lossyScale);
 			gameObject.Sync();
 		}
 
@@ -90,13 +86,8 @@ namespace UnityEngine
 		public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
 
 		public void Translate(Vector3 translation, Space relativeTo = Space.Self) =>
-			position += relativeTo == Space.World ? translation : TransformDirection(translation);
-		public void Rotate(Vector3 eulerAngles, Space relativeTo = Space.Self)
-		{
-			Quaternion q = Quaternion.Euler(eulerAngles);
-			if (relativeTo == Space.Self) localRotation = localRotation * q;
-			else rotation = q * rotation;
-		}
+			position += TransformDirection(translation);
+		public void Rotate(Vector3 eulerAngles) => localRotation = localRotation * Quaternion.Euler(eulerAngles);
 
 		static Vector3 Div(Vector3 a, Vector3 b) => new Vector3(b.x == 0f ? 0f : a.x / b.x, b.y == 0f ? 0f : a.y / b.y, b.z == 0f ? 0f : a.z / b.z);
 	}

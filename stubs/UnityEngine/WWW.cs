@@ -8,7 +8,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-	public class WWW : IDisposable
+	public class WWW
 	{
 		static readonly HttpClient http = new HttpClient();
 		internal static int pending;
@@ -75,7 +75,5 @@ namespace UnityEngine
 		public void LoadImageIntoTexture(Texture2D tex) => tex.LoadImage(bytes);
 
 		public static WWW LoadFromCacheOrDownload(string url, int version) => new WWW(url);
-
-		public void Dispose() { }
 	}
 }
