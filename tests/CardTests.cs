@@ -98,19 +98,10 @@ public class CardTests : GameTest
 	// A screen object with four levels of six numbered children below it, each carrying a label.
 	internal static T BuildScreen<T>(params System.Action<GameObject>[] prepare) where T : Component
 	{
-		GameObject root = Node("screen", 4);
+		GameObject root = LabelTree("screen", 4);
 		foreach (System.Action<GameObject> step in prepare)
 			step(root);
 		return root.AddComponent<T>();
-	}
-
-	static GameObject Node(string name, int depth)
-	{
-		GameObject node = new GameObject(name);
-		node.AddComponent<UILabel>();
-		for (int i = 0; depth > 0 && i < 6; i++)
-			Node(i.ToString(), depth - 1).transform.parent = node.transform;
-		return node;
 	}
 }
 

@@ -59,15 +59,6 @@ public class ScreenTests : GameTest
 		return Node("UpDatePlayerButton", page.transform, 4).AddComponent<CardUpgrade>();
 	}
 
-	static GameObject LabelTree(string name, int depth)
-	{
-		GameObject node = new GameObject(name);
-		node.AddComponent<UILabel>();
-		for (int i = 0; depth > 0 && i < 6; i++)
-			LabelTree(i.ToString(), depth - 1).transform.parent = node.transform;
-		return node;
-	}
-
 	static bool Shows(int cardId, int child) => PlayerPageBag.IdToGameObject[cardId].transform.GetChild(child).gameObject.activeSelf;
 
 	[Fact]

@@ -21,4 +21,14 @@ public abstract class GameTest
 		GaltaLorService.IP = "127.0.0.1";
 		GaltaLorService.HTTP_IP = "http://127.0.0.1/";
 	}
+
+	/// <summary>A screen's stand-in tree: a node with a label and six such children, depth levels down.</summary>
+	protected static GameObject LabelTree(string name, int depth)
+	{
+		GameObject node = new GameObject(name);
+		node.AddComponent<UILabel>();
+		for (int i = 0; depth > 0 && i < 6; i++)
+			LabelTree(i.ToString(), depth - 1).transform.parent = node.transform;
+		return node;
+	}
 }
