@@ -28,7 +28,7 @@ public class BadgeTasksProgress : MonoBehaviour {
 		if(currentGameMode == (int)GameModeService.NORMAL_MODE)
 		{
 			// If every task is complete the loop never breaks, so the first task is shown; an
-			// empty task list makes the index below throw.
+			// empty task list shows nothing.
 			int currentTask = 0;
 			for(int i=0;i<currentBadgeTasks.Count;i++)
 			{
@@ -38,6 +38,9 @@ public class BadgeTasksProgress : MonoBehaviour {
 					break;
 				}
 			}
+
+			if(currentBadgeTasks.Count == 0)
+				return;
 
 			int currentNumber = ServiceFactory.SharedFactory.GetTaskService().GetTaskProgressCurrentCount(currentBadgeTasks[currentTask].id);
 			int totalNumber  = currentBadgeTasks[currentTask].targetCount;
