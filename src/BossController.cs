@@ -690,8 +690,8 @@ public class BossController : MonoBehaviour
 	public void BossDieStart()
 	{
 		// Called at the end of every hit tween. Tap combat starts only when the bar is at its
-		// minimum, or when boss mode has already ended.
-		if (bloodSprite.width > bloodSprite.minWidth && Player.sharedPlayer().GetIsBossMod())
+		// minimum and boss mode is still on.
+		if (!Player.sharedPlayer().GetIsBossMod() || bloodSprite.width > bloodSprite.minWidth)
 		{
 			return;
 		}
