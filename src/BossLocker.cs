@@ -65,7 +65,7 @@ public class BossLocker : MonoBehaviour {
     /// </summary>
     void OnTriggerStay(Collider other)
     {   
-        if (isAttacked == false && Player.sharedPlayer() != null && Player.sharedPlayer().isReadyAttack == true )
+        if (other.gameObject.name == "PlayerNoumenon" && isAttacked == false && Player.sharedPlayer() != null && Player.sharedPlayer().isReadyAttack == true )
         {
             transform.parent.GetComponent<BossAttacker>().PlayerAttackHigetAdjusting();
             isAttacked = true;
