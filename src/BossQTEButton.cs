@@ -43,6 +43,10 @@ public class BossQTEButton : MonoBehaviour {
     void OnEnable()
     {
         canClick = true;
+        foreach (Transform result in transform.GetChild(1))
+        {
+            result.gameObject.SetActive(false);
+        }
         transform.GetChild(0).gameObject.SetActive(true);
         // Completing this tween, either naturally or through ClickThis, calls DisplayResult
         // exactly once per activation.
@@ -81,6 +85,7 @@ public class BossQTEButton : MonoBehaviour {
         if (canClick)
         {
             attackType = -1;
+            canClick = false;
         }
         else if (isPerfect)
         {
