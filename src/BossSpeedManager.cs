@@ -54,7 +54,7 @@ public class BossSpeedManager : MonoBehaviour {
         // restores the pre-burst speed rather than 65.
         if (speedBackup < 0)
         {
-            speedBackup = Player.sharedPlayer().roadFollower.speed;
+            speedBackup = speedTweenDuration >= 0 ? endTweenSpeed : Player.sharedPlayer().roadFollower.speed;
 
         }
 
