@@ -246,13 +246,13 @@ public class CardSelfControl : MonoBehaviour
         {
             topStar=3;
             star =3;
-            card.level=ServiceFactory.SharedFactory.GetGameDataService().GetTopLevelForStar(card.topStar);
+            card.level=ServiceFactory.SharedFactory.GetGameDataService().GetTopLevelForStar(topStar);
         }
         if(topStar ==-99)
         {
             topStar =4;
             star=4;
-            card.level=ServiceFactory.SharedFactory.GetGameDataService().GetTopLevelForStar(card.topStar);
+            card.level=ServiceFactory.SharedFactory.GetGameDataService().GetTopLevelForStar(topStar);
         }
 
  
