@@ -112,9 +112,9 @@ public class CardService : ICardService
                 cards[i] = newCard[i];
             }
             string cardsJsonData = JsonMapper.ToJson(cards);
-            // The starter deck is only written to preferences here; this.cards stays null until
-            // RefreshCards runs, so GetCard or GetAllCards in this state would throw.
+            // The starter deck is written to preferences here and kept as this.cards.
             PlayerPrefs.SetString(CARDS_KEY,cardsJsonData, true);
+            this.cards = new List<Card>(newCard);
         }
        
         
