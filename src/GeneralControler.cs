@@ -202,7 +202,7 @@ public class GeneralControler : MonoBehaviour
 		{
 			events = result.eventList;
 			
-			DoOnMainThread.ExecuteOnMainThread.Enqueue(()=>{
+			lock (DoOnMainThread.ExecuteOnMainThread) DoOnMainThread.ExecuteOnMainThread.Enqueue(()=>{
 			StartCoroutine(DownLoadEventPic());
 			});
 		}

@@ -678,7 +678,7 @@ public class HomeControler : MonoBehaviour {
 
         if (result != null)
         {
-            DoOnMainThread.ExecuteOnMainThread.Enqueue(() =>
+            lock (DoOnMainThread.ExecuteOnMainThread) DoOnMainThread.ExecuteOnMainThread.Enqueue(() =>
             {
                 StartCoroutine(GetActiveEventInfoListSuccess(result));
             });
@@ -686,7 +686,7 @@ public class HomeControler : MonoBehaviour {
         }
         else
         {
-            DoOnMainThread.ExecuteOnMainThread.Enqueue(() =>
+            lock (DoOnMainThread.ExecuteOnMainThread) DoOnMainThread.ExecuteOnMainThread.Enqueue(() =>
             {
                 StartCoroutine(GetActiveEventInfoListFail());
             });
@@ -780,14 +780,14 @@ public class HomeControler : MonoBehaviour {
         //设置UpdateScoreParam  并更新到UpdateScoreParam
         if (result != null)
         {
-            DoOnMainThread.ExecuteOnMainThread.Enqueue(() =>
+            lock (DoOnMainThread.ExecuteOnMainThread) DoOnMainThread.ExecuteOnMainThread.Enqueue(() =>
             {
                 StartCoroutine(PreUpdateScoreResult(result.groupId));
             });
         }
         else
         {
-            DoOnMainThread.ExecuteOnMainThread.Enqueue(() =>
+            lock (DoOnMainThread.ExecuteOnMainThread) DoOnMainThread.ExecuteOnMainThread.Enqueue(() =>
             {
                 StartCoroutine(ConnectNetworkFail());
             });
@@ -821,14 +821,14 @@ public class HomeControler : MonoBehaviour {
         if (result != null)
         {
             Debug.Log("Update score result success!");
-            DoOnMainThread.ExecuteOnMainThread.Enqueue(() =>
+            lock (DoOnMainThread.ExecuteOnMainThread) DoOnMainThread.ExecuteOnMainThread.Enqueue(() =>
             {
                 StartCoroutine(AfterUpdateScoreResult(result));
             });
         }
         else
         {
-            DoOnMainThread.ExecuteOnMainThread.Enqueue(() =>
+            lock (DoOnMainThread.ExecuteOnMainThread) DoOnMainThread.ExecuteOnMainThread.Enqueue(() =>
             {
                 StartCoroutine(ConnectNetworkFail());
             });

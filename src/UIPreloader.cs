@@ -45,7 +45,7 @@ public class UIPreloader : MonoBehaviour
         {
             // The network callback may arrive off Unity's main thread. Coroutines have to be
             // started on the main thread, so the work is queued through DoOnMainThread.
-            DoOnMainThread.ExecuteOnMainThread.Enqueue(() =>
+            lock (DoOnMainThread.ExecuteOnMainThread) DoOnMainThread.ExecuteOnMainThread.Enqueue(() =>
             {
                 StartCoroutine(GetActiveEventInfoListSuccess(result));
             });
@@ -53,7 +53,7 @@ public class UIPreloader : MonoBehaviour
             // Both items are queued in order. The success coroutine sets events before its first
             // yield, so DownLoadEventPic already sees the new list when it builds the picture
             // list.
-            DoOnMainThread.ExecuteOnMainThread.Enqueue(() =>
+            lock (DoOnMainThread.ExecuteOnMainThread) DoOnMainThread.ExecuteOnMainThread.Enqueue(() =>
             {
                 StartCoroutine(DownLoadEventPic());
             });
@@ -62,7 +62,7 @@ public class UIPreloader : MonoBehaviour
         }
         else
         {
-            DoOnMainThread.ExecuteOnMainThread.Enqueue(() =>
+            lock (DoOnMainThread.ExecuteOnMainThread) DoOnMainThread.ExecuteOnMainThread.Enqueue(() =>
             {
                 StartCoroutine(GetActiveEventInfoListFail());
             });
@@ -211,7 +211,7 @@ public class UIPreloader : MonoBehaviour
         {
 
 
-            DoOnMainThread.ExecuteOnMainThread.Enqueue(() =>
+            lock (DoOnMainThread.ExecuteOnMainThread) DoOnMainThread.ExecuteOnMainThread.Enqueue(() =>
             {
                 StartCoroutine(WaitSetUserRankInEvent(result.count, result.eventId));
             });
@@ -223,7 +223,7 @@ public class UIPreloader : MonoBehaviour
             // The flag is set before the continuation is queued, so replies that arrive afterwards
             // return early.
             GetUserRankFailed = true;
-            DoOnMainThread.ExecuteOnMainThread.Enqueue(() =>
+            lock (DoOnMainThread.ExecuteOnMainThread) DoOnMainThread.ExecuteOnMainThread.Enqueue(() =>
             {
                 StartCoroutine(AfterGetUserRank());
             });
