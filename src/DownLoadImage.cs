@@ -32,6 +32,7 @@ public class DownLoadImage : MonoBehaviour {
 	IEnumerator  DownLoadImages(List<string> images)
 	{
 		Debug.Log("start DownLoadImages");
+		hasDownLoad.Clear();
 		for(int i=0;i<images.Count;++i)
 		{
 			string[] names=images[i].Split('/');
@@ -87,20 +88,22 @@ public class DownLoadImage : MonoBehaviour {
 					if(image.error==null)
 					{
 
+						Texture2D temptexture = image.texture;
 						// An 8x8 texture is counted done without being cached or stored in the
 						// pool.
-						if(image.texture.width == 8&&image.texture.height==8)
+						if(temptexture.width == 8&&temptexture.height==8)
 						{
+							Destroy(temptexture);
 							hasDownLoad.Add(images[i]);
 						}
 						else
 						{
 						// Copies the image into an ARGB32 texture so it can be encoded to PNG and
 						// kept in the pool.
-						Texture2D t_dynamic_tx = new Texture2D(image.texture.width, image.texture.height, TextureFormat.ARGB32, false);
+						Texture2D t_dynamic_tx = new Texture2D(temptexture.width, temptexture.height, TextureFormat.ARGB32, false);
 							image.LoadImageIntoTexture(t_dynamic_tx);
 							WritteToNative(Application.persistentDataPath + "/ImageData",names[names.Length-1],t_dynamic_tx.EncodeToPNG());
-							Texture2D temptexture = image.texture;
+							Destroy(temptexture);
 							AssetBundelPool.Instance().AddImageWithName(nameWithoutExtra,t_dynamic_tx);
 							
 						hasDownLoad.Add(images[i]);
