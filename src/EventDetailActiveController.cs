@@ -187,7 +187,7 @@ public class EventDetailActiveController : MonoBehaviour {
 		int rankId=eventLocalService.GetUserRankInEvent(eventId);
 		Debug.LogError (groupId + "组ID"+isUpdate+"是否上传成功");
 		// The label shows a 1-based place. Rank 0 is shown as "1", and the other case shows "未上榜".
-		if (groupId>-1||rankId>=0) {
+		if (groupId>-1&&rankId>=0) {
 			Debug.LogError (groupId + "组ID名次"+eventLocalService.GetUserRankInEvent(eventId));
 			eventDetails.transform.GetChild (2).GetChild (0).GetComponent<UILabel> ().text = (rankId+1).ToString();
 		} else {
