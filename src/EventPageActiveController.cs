@@ -222,6 +222,10 @@ public class EventPageActiveController : MonoBehaviour
                 eventPanel.transform.GetChild(2).GetComponent<UILabel>().text = "周赛";
                 eventPanel.name = "MyWeekEvent";
             }
+            else
+            {
+                eventPanel.transform.localPosition = new Vector3(this.initialPosition.x, this.initialPosition.y - this.eventIntervalY * i + (isFirstEvent ? 24f : 0f), this.initialPosition.z);
+            }
             //prize
             String rewardType = String.Empty;
             // With prizeFromLandMark 1 the prize icon comes from the top rank prize. Otherwise it
@@ -293,7 +297,7 @@ public class EventPageActiveController : MonoBehaviour
     /// <summary>
     /// Selection order: the OPEN contest with the earliest start, then the NOT_OPEN contest with
     /// the earliest start, then the CLOSED contest with the latest end. Failing all three, it takes
-    /// the first element, unless that one is excluded. Returns null only for an empty list or when
+    /// the first element that is not excluded. Returns null only for an empty list or when
     /// the only candidate is excluded.
     /// </summary>
     EventInfo FilterEvent(IList<EventInfo> dailyEvents, EventInfo exclude = null)
@@ -355,9 +359,12 @@ public class EventPageActiveController : MonoBehaviour
                 }
             }
         
-            if(result==null&&dailyEvents.Count>0&&dailyEvents[0]!=exclude)
+            for (int j = 0; result == null && j < dailyEvents.Count; j++)
             {
-                result = dailyEvents[0];
+                if (dailyEvents[j] != exclude)
+                {
+                    result = dailyEvents[j];
+                }
             }
         }
 
