@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 using PlayerPrefs = PreviewLabs.PlayerPrefs;
 
 /// <summary>
@@ -42,12 +43,12 @@ public class BadgeService : IBadgeService {
 
 	public float GetBadgeRequiredScoreMultiple (int badgeLevel)
 	{
-		return float.Parse (badgeData [badgeLevel] [2]);
+		return float.Parse (badgeData [badgeLevel] [2], CultureInfo.InvariantCulture);
 	}
 
 	public float GetBadgeScoreMultiple (int badgeLevel)
 	{
-		return float.Parse (badgeData [badgeLevel] [3]);
+		return float.Parse (badgeData [badgeLevel] [3], CultureInfo.InvariantCulture);
 	}
 
 	public string GetRewardDescription (int badgeLevel)

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 public class StarLevelData
@@ -178,8 +179,8 @@ public class GameDataService : IGameDataService
             buyCardProbabilityString = DeleteStringBlank.DeleteBlank(buyCardProbabilityString);
             // Data row i is stored at index i-1 because of the skipped header. More than 20 data
             // rows would overrun the 20-element arrays and throw.
-            buyPetCoinProbabilitysource[i-1] = Single.Parse(buyCardProbabilityString[1]);
-            buyPetDiamondProbabilitysource[i-1] = Single.Parse(buyCardProbabilityString[2]);
+            buyPetCoinProbabilitysource[i-1] = Single.Parse(buyCardProbabilityString[1], CultureInfo.InvariantCulture);
+            buyPetDiamondProbabilitysource[i-1] = Single.Parse(buyCardProbabilityString[2], CultureInfo.InvariantCulture);
 
         }
         // This turns per-item odds into running totals. For example, 0.1, 0.2, 0.3 become 0.1,
@@ -208,10 +209,10 @@ public class GameDataService : IGameDataService
             buyCardProbabilityString = DeleteStringBlank.DeleteBlank(buyCardProbabilityString);
             // Columns 1 to 4 are the single coin, five coin, single diamond and five diamond odds.
             // The arrays hold at most 29 data rows.
-            buyCardCoinProbabilitysource[i-1] = Single.Parse(buyCardProbabilityString[1]);
-            buyCardFiveCoinProbabilitysource[i-1] = Single.Parse(buyCardProbabilityString[2]);
-            buyCardDiamondProbabilitysource[i - 1] = Single.Parse(buyCardProbabilityString[3]);
-            buyCardFiveDiamondProbabilitysource[i - 1] = Single.Parse(buyCardProbabilityString[4]);
+            buyCardCoinProbabilitysource[i-1] = Single.Parse(buyCardProbabilityString[1], CultureInfo.InvariantCulture);
+            buyCardFiveCoinProbabilitysource[i-1] = Single.Parse(buyCardProbabilityString[2], CultureInfo.InvariantCulture);
+            buyCardDiamondProbabilitysource[i - 1] = Single.Parse(buyCardProbabilityString[3], CultureInfo.InvariantCulture);
+            buyCardFiveDiamondProbabilitysource[i - 1] = Single.Parse(buyCardProbabilityString[4], CultureInfo.InvariantCulture);
 
         }
         buyCardCoinProbability[0] = buyCardCoinProbabilitysource[0];
@@ -289,7 +290,7 @@ public class GameDataService : IGameDataService
             topLevelData[level] = qualityLevelData;
             qualityLevelData.upgradeCost = Int32.Parse(qualityGameString[2]);
             qualityLevelData.upgradeCostType = qualityGameString[3];
-            qualityLevelData.tailScoreMultiplier = Single.Parse(qualityGameString[4]);
+            qualityLevelData.tailScoreMultiplier = Single.Parse(qualityGameString[4], CultureInfo.InvariantCulture);
         }
     }
     private void LoadPetGameData()
@@ -322,7 +323,7 @@ public class GameDataService : IGameDataService
             topLevelData[level] = qualityLevelData;
             qualityLevelData.upgradeCost = Int32.Parse(qualityGameString[2]);
             qualityLevelData.upgradeCostType = qualityGameString[3];
-            qualityLevelData.petScoreMultiplier = Single.Parse(qualityGameString[4]);
+            qualityLevelData.petScoreMultiplier = Single.Parse(qualityGameString[4], CultureInfo.InvariantCulture);
         }
     }
     private void LoadGameData()
@@ -356,7 +357,7 @@ public class GameDataService : IGameDataService
             StarLevelData cardLevelData = new StarLevelData();
             starLevelData[level] = cardLevelData;
             cardLevelData.requiredExp = Int32.Parse(certainStarGameString[3]);
-            cardLevelData.scoreMultiplier = Single.Parse(certainStarGameString[4]);
+            cardLevelData.scoreMultiplier = Single.Parse(certainStarGameString[4], CultureInfo.InvariantCulture);
             cardLevelData.feedExp = Int32.Parse(certainStarGameString[5]);
             cardLevelData.feedCost = Int32.Parse(certainStarGameString[6]);
         }

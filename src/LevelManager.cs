@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 /// <summary>
 /// Picks the next track segment from a three-level table: big group, then a random group variant
 /// within it, then a level name within the chosen group. Recent picks are avoided using a counter
@@ -55,7 +56,7 @@ public class LevelManager : MonoBehaviour
 
             //////////////////////////////////////////
             int myType = int.Parse(tokens[0]);
-            float startSpeed = float.Parse(tokens[1]);
+            float startSpeed = float.Parse(tokens[1], CultureInfo.InvariantCulture);
             int loopBackGroup = int.Parse(tokens[2]);
             // A repeated type is logged and the first row for it is kept.
             if (pushMapStartDatas.ContainsKey(myType))

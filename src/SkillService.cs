@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Collections;
 using UnityEngine;
 
@@ -1789,82 +1790,82 @@ public class SkillService : ISkillService
 
             readBuff.playEffet = int.Parse(onePropertyToRow[3]);
 
-            readBuff.uiAddcout = float.Parse(onePropertyToRow[4]);
+            readBuff.uiAddcout = float.Parse(onePropertyToRow[4], CultureInfo.InvariantCulture);
 
-            readBuff.uiaddprecent = float.Parse(onePropertyToRow[5]);
+            readBuff.uiaddprecent = float.Parse(onePropertyToRow[5], CultureInfo.InvariantCulture);
 
-            readBuff.immediatelyAddcount = float.Parse(onePropertyToRow[6]);
+            readBuff.immediatelyAddcount = float.Parse(onePropertyToRow[6], CultureInfo.InvariantCulture);
 
-            readBuff.immediatelyAddprecent = float.Parse(onePropertyToRow[7]);
+            readBuff.immediatelyAddprecent = float.Parse(onePropertyToRow[7], CultureInfo.InvariantCulture);
 
             readBuff.immediatelyScoreCount = int.Parse(onePropertyToRow[8]);
 
-            readBuff.immediatelyScorepercent = float.Parse(onePropertyToRow[9]);
+            readBuff.immediatelyScorepercent = float.Parse(onePropertyToRow[9], CultureInfo.InvariantCulture);
 
             readBuff.gameOverScoreCount = int.Parse(onePropertyToRow[10]);
 
-            readBuff.gameOverScorepercent = float.Parse(onePropertyToRow[11]);
+            readBuff.gameOverScorepercent = float.Parse(onePropertyToRow[11], CultureInfo.InvariantCulture);
 
             readBuff.immediatelyCoinCount = int.Parse(onePropertyToRow[12]);
 
-            readBuff.fligthCionUpPercent = float.Parse(onePropertyToRow[13]);
+            readBuff.fligthCionUpPercent = float.Parse(onePropertyToRow[13], CultureInfo.InvariantCulture);
 
-            readBuff.shieldCionUpPercent = float.Parse(onePropertyToRow[14]);
+            readBuff.shieldCionUpPercent = float.Parse(onePropertyToRow[14], CultureInfo.InvariantCulture);
 
 
-            readBuff.enlargeCoinUpPercent = float.Parse(onePropertyToRow[15]);
+            readBuff.enlargeCoinUpPercent = float.Parse(onePropertyToRow[15], CultureInfo.InvariantCulture);
 
-            readBuff.magnetCoinUpPercent = float.Parse(onePropertyToRow[16]);
+            readBuff.magnetCoinUpPercent = float.Parse(onePropertyToRow[16], CultureInfo.InvariantCulture);
 
-            readBuff.doubleCoinUpPercent = float.Parse(onePropertyToRow[17]);
+            readBuff.doubleCoinUpPercent = float.Parse(onePropertyToRow[17], CultureInfo.InvariantCulture);
 
             readBuff.gameOverCoinCount = int.Parse(onePropertyToRow[18]);
 
-            readBuff.gameOverCoinpercent = float.Parse(onePropertyToRow[19]);
+            readBuff.gameOverCoinpercent = float.Parse(onePropertyToRow[19], CultureInfo.InvariantCulture);
 
             readBuff.immediatelyExpCount = int.Parse(onePropertyToRow[20]);
 
             readBuff.gameOverExpCount = int.Parse(onePropertyToRow[21]);
 
-            readBuff.gameOverExppercent = float.Parse(onePropertyToRow[22]);
+            readBuff.gameOverExppercent = float.Parse(onePropertyToRow[22], CultureInfo.InvariantCulture);
 
-            readBuff.flyaddEnginepercent = float.Parse(onePropertyToRow[23]);
+            readBuff.flyaddEnginepercent = float.Parse(onePropertyToRow[23], CultureInfo.InvariantCulture);
 
-            readBuff.flyEnginepercent = float.Parse(onePropertyToRow[24]);
+            readBuff.flyEnginepercent = float.Parse(onePropertyToRow[24], CultureInfo.InvariantCulture);
 
-            readBuff.flyEngineConsumedown = float.Parse(onePropertyToRow[25]);
+            readBuff.flyEngineConsumedown = float.Parse(onePropertyToRow[25], CultureInfo.InvariantCulture);
 
             readBuff.MagnetGet = int.Parse(onePropertyToRow[26]);
 
-            readBuff.magnetTimeadd = float.Parse(onePropertyToRow[27]);
+            readBuff.magnetTimeadd = float.Parse(onePropertyToRow[27], CultureInfo.InvariantCulture);
 
             readBuff.magnetIconget = int.Parse(onePropertyToRow[28]);
 
             readBuff.shieldGet = int.Parse(onePropertyToRow[29]);
 
-            readBuff.shieldTimeadd = float.Parse(onePropertyToRow[30]);
+            readBuff.shieldTimeadd = float.Parse(onePropertyToRow[30], CultureInfo.InvariantCulture);
 
             readBuff.shieldIconget = int.Parse(onePropertyToRow[31]);
 
             readBuff.enlargeGet = int.Parse(onePropertyToRow[32]);
 
-            readBuff.enlargeTimeadd = float.Parse(onePropertyToRow[33]);
+            readBuff.enlargeTimeadd = float.Parse(onePropertyToRow[33], CultureInfo.InvariantCulture);
 
             readBuff.enlargeIconget = int.Parse(onePropertyToRow[34]);
 
             readBuff.doubleCionGet = int.Parse(onePropertyToRow[35]);
 
-            readBuff.doubleCionTimeadd = float.Parse(onePropertyToRow[36]);
+            readBuff.doubleCionTimeadd = float.Parse(onePropertyToRow[36], CultureInfo.InvariantCulture);
 
             readBuff.doubleCionIconget = int.Parse(onePropertyToRow[37]);
 
             readBuff.Expdoubleget = int.Parse(onePropertyToRow[38]);
 
-            readBuff.Expdoublepercent = float.Parse(onePropertyToRow[39]);
+            readBuff.Expdoublepercent = float.Parse(onePropertyToRow[39], CultureInfo.InvariantCulture);
 
             readBuff.getchongci = int.Parse(onePropertyToRow[40]);
 
-            readBuff.chongcitime = float.Parse(onePropertyToRow[41]);
+            readBuff.chongcitime = float.Parse(onePropertyToRow[41], CultureInfo.InvariantCulture);
 
             readBuff.booldjieliget = int.Parse(onePropertyToRow[42]);
 

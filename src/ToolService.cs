@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System;
 using LitJson;
 using PreviewLabs;
@@ -115,7 +116,7 @@ public class ToolService : IToolService
                 tmp.costType = costType;
                 int price = int.Parse(s[3 + k * 3 + 2].ToString());
                 tmp.price = price;
-                float value = float.Parse(s[3 + k * 3 + 3].ToString());
+                float value = float.Parse(s[3 + k * 3 + 3].ToString(), CultureInfo.InvariantCulture);
                 tmp.value = value;
                 tlist.Add(tmp);
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -27,6 +28,26 @@ public class BalanceTableTests : GameTest
 			Assert.Equal(100f, odds[odds.Length - 1], 3);
 		}
 		Assert.NotEmpty(data.GetTipsData());
+	}
+
+	[Fact]
+	public void TheTablesReadTheSameWhereTheDecimalSeparatorIsAComma()
+	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+		comma.NumberFormat.NumberDecimalSeparator = ",";
+		comma.NumberFormat.NumberGroupSeparator = ".";
+		CultureInfo.CurrentCulture = comma;
+		try
+		{
+			IGameDataService data = ServiceFactory.SharedFactory.GetGameDataService();
+			Assert.Equal(100f, data.GetBuyCardFiveDiamondProbability()[^1], 3);
+			Assert.Equal(0.5f, ServiceFactory.SharedFactory.GetBadgeService().GetBadgeScoreMultiple(1));
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
 	}
 
 	[Fact]
