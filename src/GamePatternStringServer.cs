@@ -120,10 +120,14 @@ public class GamePatternStringServer : IGamePatternStringServer
             System.Type type = allPatternIOdata.GetType();
             allPatternIOdata = (ObjectPatternData)Serializer.BytesToObjectFastNew(filebytes, type, 0, filebytes.Length);
         }
-        // A new manager replaces the previous one on every call, but mapChilds and
-        // mAllPatternNodeDatalevelMagerLists are never cleared, so names from earlier levels stay
-        // mapped to their old data.
+        // A new manager replaces the previous one on every call, and mapChilds and
+        // mAllPatternNodeDatalevelMagerLists are cleared, so only the current level's names stay
+        // mapped.
         patternDatasLevelManger = new ObjectPatterDatalevelDataSwitch();
+
+        mapChilds.Clear();
+
+        mAllPatternNodeDatalevelMagerLists.Clear();
 
         patternDatasLevelManger.name = allPatternIOdata.name;
 
