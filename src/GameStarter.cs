@@ -36,7 +36,7 @@ public class GameStarter : MonoBehaviour
 
 	/// <summary>
 	/// Modes 2, 8 and 16 cost stamina only once the guide index is -1; with under 1 stamina they
-	/// return with nothing started and MyButton left frozen. Other modes, or a guide still running,
+	/// return with nothing started and MyButton unfrozen. Other modes, or a guide still running,
 	/// start at once.
 	/// </summary>
 	public void StartGame(int gameMode, bool isWeekEvent = false)
@@ -59,6 +59,10 @@ public class GameStarter : MonoBehaviour
 					// The effect coroutine calls StartGameAfterTexiao itself after about 1.2
 					// seconds, so this branch must return rather than fall through.
 					StartCoroutine(ReduceStaminaTexiao(gameMode, isWeekEvent));
+				}
+				else
+				{
+					MyButton.isFreeze = false;
 				}
 				return;
 			}

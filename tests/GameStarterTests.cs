@@ -68,7 +68,7 @@ public class GameStarterTests : GameTest
 		GameStarter.SharedGameStarter.StartGame(GameModeService.PUSH_MAP_MODE);
 		EngineLoop.Run(120);
 		Assert.Equal(GameModeService.UI_MODE, Mode());
-		Assert.True(MyButton.isFreeze);
+		Assert.False(MyButton.isFreeze);
 		Assert.Null(Application.LastLoadRequested);
 	}
 }
