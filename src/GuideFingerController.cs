@@ -186,7 +186,7 @@ public class GuideFingerController : MonoBehaviour
         }
         else
         {
-            if (guideStepData.IsCoachMod && ConversationIndex <= guideStepData.Conversation.Length && isPop)
+            if (guideStepData.IsCoachMod && ConversationIndex < guideStepData.Conversation.Length && isPop)
             {
                 transform.GetChild(1).gameObject.SetActive(true);
                 // The game is paused only on the first line, not again for each later line of the
@@ -352,13 +352,13 @@ public class GuideFingerController : MonoBehaviour
             {
                 transform.GetChild(2).gameObject.SetActive(false);
             }
+            ConversationIndex = 0;
             // Guide 12 step 4 advances the step and lays out the next step straight away.
             if (guideIndex == 12 && guideStep == 4)
             {
                 ServiceFactory.SharedFactory.GetGuideService().SetGuideStepToNext();
                 StartMoveFinger(null);
             }
-            ConversationIndex = 0;
             // The game resumes after the dialogue, except for guide 52, which stays paused.
             if (Player.sharedPlayer() != null && guideIndex != 52)
             {
