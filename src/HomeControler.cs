@@ -286,14 +286,15 @@ public class HomeControler : MonoBehaviour {
 
                         hs.Add(EventPrizeRewardPageController.PRIZE_LINE_IS_SINGLE_KEY, false);
                         hs.Add(EventPrizeRewardPageController.PRIZE_LINE_DESC_KEY, desc);
-                        // The popup reads prize entries 0, 1 and 2 directly, so the chosen tier is
-                        // expected to hold at least three prizes.
-                        hs.Add(EventPrizeRewardPageController.PRIZE_LINE_PRIZE_TYPE0_KEY, eventList[i].eventFinalRankPrize[preGivePrizeIndex].rankPrize[0].type);
-                        hs.Add(EventPrizeRewardPageController.PRIZE_LINE_PRIZE_TYPE0_COUNT_KEY, eventList[i].eventFinalRankPrize[preGivePrizeIndex].rankPrize[0].count);
-                        hs.Add(EventPrizeRewardPageController.PRIZE_LINE_PRIZE_TYPE1_KEY, eventList[i].eventFinalRankPrize[preGivePrizeIndex].rankPrize[1].type);
-                        hs.Add(EventPrizeRewardPageController.PRIZE_LINE_PRIZE_TYPE1_COUNT_KEY, eventList[i].eventFinalRankPrize[preGivePrizeIndex].rankPrize[1].count);
-                        hs.Add(EventPrizeRewardPageController.PRIZE_LINE_PRIZE_TYPE2_KEY, eventList[i].eventFinalRankPrize[preGivePrizeIndex].rankPrize[2].type);
-                        hs.Add(EventPrizeRewardPageController.PRIZE_LINE_PRIZE_TYPE2_COUNT_KEY, eventList[i].eventFinalRankPrize[preGivePrizeIndex].rankPrize[2].count);
+                        // The popup shows prize entries 0, 1 and 2. Missing entries are filled
+                        // with an empty prize.
+                        var rankPrizes = eventList[i].eventFinalRankPrize[preGivePrizeIndex].rankPrize;
+                        hs.Add(EventPrizeRewardPageController.PRIZE_LINE_PRIZE_TYPE0_KEY, rankPrizes.Count > 0 ? rankPrizes[0].type : "0");
+                        hs.Add(EventPrizeRewardPageController.PRIZE_LINE_PRIZE_TYPE0_COUNT_KEY, rankPrizes.Count > 0 ? rankPrizes[0].count : 0);
+                        hs.Add(EventPrizeRewardPageController.PRIZE_LINE_PRIZE_TYPE1_KEY, rankPrizes.Count > 1 ? rankPrizes[1].type : "0");
+                        hs.Add(EventPrizeRewardPageController.PRIZE_LINE_PRIZE_TYPE1_COUNT_KEY, rankPrizes.Count > 1 ? rankPrizes[1].count : 0);
+                        hs.Add(EventPrizeRewardPageController.PRIZE_LINE_PRIZE_TYPE2_KEY, rankPrizes.Count > 2 ? rankPrizes[2].type : "0");
+                        hs.Add(EventPrizeRewardPageController.PRIZE_LINE_PRIZE_TYPE2_COUNT_KEY, rankPrizes.Count > 2 ? rankPrizes[2].count : 0);
                         hs.Add(EventPrizeRewardPageController.PRIZE_LINE_PRIZE_IS_NEED_RECALL_KEY, false);
                         hasAnyPopup = true;
                         NotificationCenter.DefaultCenter.PostNotification(this, NotificationConstant.UI_GET_REWARD_PANEL_SHOW, hs);
@@ -449,18 +450,32 @@ public class HomeControler : MonoBehaviour {
     {
         string ss = ServiceFactory.SharedFactory.GetDownLoadServer().Load("version");
 
-        // The server version and the bundle version are compared as strings, and a newer one
-        // raises the upgrade panel.
+        // The server version and the bundle version are compared part by part as numbers, and a
+        // newer one raises the upgrade panel.
         TrackedBundleVersion trackedVersion = new TrackedBundleVersion();
         string currentVersion = trackedVersion.current.version;
         
-        if (ss.CompareTo(currentVersion) > 0)
+        if (CompareVersionStrings(ss, currentVersion) > 0)
         {
 
             Debug.LogError("hava new version");
             // 显示升级panel
             NotificationCenter.DefaultCenter.PostNotification(this, NotificationConstant.NEWVERSION_PANL_SHOW);
         }
+    }
+
+    private static int CompareVersionStrings(string a, string b)
+    {
+        string[] pa = a.Trim().Split('.');
+        string[] pb = b.Trim().Split('.');
+        for (int i = 0; i < Math.Max(pa.Length, pb.Length); i++)
+        {
+            int va = 0, vb = 0;
+            if (i < pa.Length) int.TryParse(pa[i], out va);
+            if (i < pb.Length) int.TryParse(pb[i], out vb);
+            if (va != vb) return va.CompareTo(vb);
+        }
+        return 0;
     }
 
     public void HomeActiveShow()

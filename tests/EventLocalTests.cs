@@ -150,6 +150,17 @@ public class EventLocalTests : GameTest
 	}
 
 	[Fact]
+	public void HomeSettlesAClosedEventsRankPrizeWhenItsBandHoldsTwoPrizes()
+	{
+		events.SetEventList(ServiceFactory.SharedFactory.GetEventService().GetAllEventInfo());
+		events.SetUserGroupId(100000, ServiceFactory.SharedFactory.GetUserService().GetUserOpenID(), 0);
+		events.SetUserRankInEvent(100000, 0);
+		new GameObject("Home").AddComponent<HomeControler>().gameObject.SendMessage("CheckGiveEventRankPrize");
+		Assert.True(events.GetEventRankPrizeIsGetReward(100000));
+		Assert.True(ServiceFactory.SharedFactory.GetTailService().GetTail(1).isBought);
+	}
+
+	[Fact]
 	public void AScoreUploadIsKeptForARetryAndNoneIsPendingOnAFreshInstall()
 	{
 		Assert.True(events.GetLastUpdateScoreParmSuccess());
