@@ -41,6 +41,8 @@ public class JFSocket
 
     private bool success = false;
 
+    private int resultReported = 0;
+
     private IAsyncResult resultt;
 
 
@@ -119,7 +121,7 @@ public class JFSocket
             {
 				Debug.Log("<color=teal>Receve time out</color> " );
                 Closed();
-                onResultDelegate(null, 0);
+                ReportResult(null, 0);
             }
 		}
 		catch (Exception e)
@@ -151,7 +153,7 @@ public class JFSocket
 				if (!success)
 				{
 					Closed();
-					onResultDelegate(null, 0);
+					ReportResult(null, 0);
 					Debug.Log("<color=teal>Receve time out</color> " );
 				}
             }
@@ -164,8 +166,16 @@ public class JFSocket
         catch (Exception e)
         {
 			Closed();
-            onResultDelegate(null, 0);
+            ReportResult(null, 0);
             Console.WriteLine(e.ToString());
+        }
+    }
+
+    private void ReportResult(byte[] data, int length)
+    {
+        if (Interlocked.Exchange(ref resultReported, 1) == 0)
+        {
+            onResultDelegate(data, length);
         }
     }
 
