@@ -14,9 +14,12 @@ public class MarketCoinDisplay : MonoBehaviour
         for (int i = 0; i < marketCoinData.Count; i++)
         {
             MarketCoinData _thisData = marketCoinData[i] as MarketCoinData;
-            // The instance is not parented to anything here. Its position in the list is what lets
+            // The instance is parented to a holder named by its row index. That name is what lets
             // MarketCoinBuy map it back to a row.
+            GameObject rowHolder = new GameObject(i.ToString());
+            rowHolder.transform.parent = transform;
             GameObject newmarketCoin = (GameObject)Instantiate(Resources.Load("UI/MarketCoin"));
+            newmarketCoin.transform.parent = rowHolder.transform;
             GameObject coinIcon = newmarketCoin.transform.Find("CoinIcon").gameObject;
             GameObject coinPrice = newmarketCoin.transform.Find("CoinPrice").gameObject;
             GameObject coinValue = newmarketCoin.transform.Find("CoinValue").gameObject;
