@@ -503,9 +503,11 @@ public class MarketPetController : MonoBehaviour {
 		//抽宠物，根据是否极品
 		Pet pet = ServiceFactory.SharedFactory.GetPetDataService().BuyPetSet(true);
 		
-		// An empty pool returns before the daily count is used.
+		// An empty pool returns the charged diamonds and returns before the daily count is used.
 		if(pet == null)
 		{
+			myUserInfoService.AddDiamondCount(myUserInfoService.GetCostDiamondPetPrice());
+			NotificationCenter.DefaultCenter.PostNotification(this,NotificationConstant.UI_REFRESH_DIAMOND_COUNT);
 			ConmonPop.passShowSimpleMessage(this, new Vector3(0, 0, 0), "土豪恭喜你已抽完所有宠物!", false);
 			return;
 		}
