@@ -50,6 +50,8 @@ public class MemberSwitcher : PoolObjectBehavior
         avatar.transform.GetChild(1).GetChild(0).GetChild(0).GetComponent<SwitchLaneAnimation>().enabled = false;
         avatar.transform.GetChild(2).gameObject.SetActive(false);
         guangshuContainer.SetActive(true);
+        container.SetActive(true);
+        transform.GetComponent<BoxCollider>().enabled = true;
         if (ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() == 4)
         {
             container.SetActive(false);
