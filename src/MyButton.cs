@@ -36,7 +36,7 @@ public class MyButton : MonoBehaviour
 		}
 
 		sprite = GetComponent<tk2dBaseSprite>();
-		if (sprite != null) {
+		if (sprite != null && isHavePictureChange == false) {
 			if(isHavePictureChange == true)
 			{
 				return;
