@@ -62,6 +62,7 @@ public class ObstacleManager : MonoBehaviour
 			objectPool.returnObjectToPool(o);
 		}
 		usedObjects.Clear();
+		relivePointObjects.Clear();
 
 		zProportionOfPassedPatterns = 0;
 		// Starts one interval back, so the first pattern is offset by patternInterval when it is
@@ -706,7 +707,7 @@ public class ObstacleManager : MonoBehaviour
                                 zProportionOfPassedPatterns = (lastZProportion - currentObstacleContainer.transform.GetChild(childIndices[current-1]).localPosition.z / currentPath.roadLength - 1);
                             } else
                             {
-                                zProportionOfPassedPatterns = (lastZProportion - childDatas.childLocalPostionZ / currentPath.roadLength - 1);
+                                zProportionOfPassedPatterns = (lastZProportion - nowPatternNodeData.childsDada[childIndices[current-1]].childLocalPostionZ / currentPath.roadLength - 1);
                             } 
                         }
                     }
