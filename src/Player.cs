@@ -756,7 +756,7 @@ public class Player : MonoBehaviour
     {
         topLevelCount = 0;
         gravity = normalGravity;
-        topKeeperDict.Remove(lastTopKeeperObject);
+        topKeeperDict.Clear();
         currentGroundLevel = heightAboveWaypoint;
     }
 
@@ -1311,6 +1311,7 @@ public class Player : MonoBehaviour
     {
         //在Boss空中位置上升跳的时候  滑动就会复位
         topLevelCount = 0;
+        topKeeperDict.Clear();
         gravity = normalGravity;
         currentGroundLevel = heightAboveWaypoint;
     }
@@ -2390,7 +2391,7 @@ public class Player : MonoBehaviour
         }
         if (isJumpingByAutoPilot)
             return;
-        if (!enlarge.isEnlarging())
+        if (!enlarge.isEnlarging() && canSwimDown)
         {
             playerCollider.transform.localPosition = new Vector3(playerCollider.transform.localPosition.x, swimDownHeight, playerCollider.transform.localPosition.z);
         }
