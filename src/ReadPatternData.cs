@@ -124,7 +124,7 @@ public class ReadPatternData : MonoBehaviour {
 
 		GetPushMapLevelMapCommon ();
 
-		WrittedAllStringInDictionary ();
+		StartCoroutine (WrittedAllStringInDictionaryLater ());
 	}
 
 	void GetPushMapLevelMapCommon()
@@ -222,7 +222,9 @@ public class ReadPatternData : MonoBehaviour {
 			patternDatas.Add (everySorterData);
 		}
 		Debug.LogError ("Get patterndata in scene is compelet..............");
-		Debug.LogError ("patternDatas[0].patternNodeName   " + patternDatas [0].patternNodeName);
+		if (patternDatas.Count > 0) {
+			Debug.LogError ("patternDatas[0].patternNodeName   " + patternDatas [0].patternNodeName);
+		}
 		WrritePatterDataWithLevelName (patternDatas, levelName);
 	}
 
@@ -376,6 +378,13 @@ public class ReadPatternData : MonoBehaviour {
 			stringDataHolder.stringValue = stringData;
 			stringDataList.Add (stringDataHolder);
 		}
+	}
+
+	private IEnumerator WrittedAllStringInDictionaryLater()
+	{
+		yield return null;
+		yield return null;
+		WrittedAllStringInDictionary ();
 	}
 
 	private void WrittedAllStringInDictionary()
