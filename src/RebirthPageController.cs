@@ -377,11 +377,12 @@ public class RebirthPageController : MonoBehaviour
     }
 
     /// <summary>
-    /// Tutorial pricing takes priority over early-stage pricing; thisDiamondRebirthIndex must be 0
-    /// to 3 or the array access throws.
+    /// Tutorial pricing takes priority over early-stage pricing; an index past 3 is priced as index
+    /// 3.
     /// </summary>
     int GetDiamondCost(int thisDiamondRebirthIndex)
     {
+        thisDiamondRebirthIndex = Mathf.Min(thisDiamondRebirthIndex, needDiamondToRebirth.Length - 1);
         if (ServiceFactory.SharedFactory.GetGuideService().GetGuideIndex() == 0)
         {
             return needDiamondToRebirthInGuide[thisDiamondRebirthIndex];
