@@ -230,7 +230,7 @@ public class ResultControl:MonoBehaviour
             // When no record is set and the s071 skill is held, the coin percentage bonus is
             // dropped before the coin total is computed below, so this block must stay ahead of
             // that calculation.
-            if (ServiceFactory.SharedFactory.GetSkillService().GetPerManertIsContinsKey("s071"))
+            if (skillsData != null && ServiceFactory.SharedFactory.GetSkillService().GetPerManertIsContinsKey("s071"))
             {
                 skillsData.gameOverCoinpercent = 0;
             }
@@ -258,7 +258,7 @@ public class ResultControl:MonoBehaviour
             coinGain += skillsData.gameOverCoinCount;
             coinMultiple += skillsData.gameOverCoinpercent;
         }
-        Debug.LogError(skillsData.gameOverCoinpercent + "   ............");
+        if (skillsData != null) Debug.LogError(skillsData.gameOverCoinpercent + "   ............");
         // Coins follow the same flat-then-multiply rule as the score. Example: 200 coins, +20
         // flat, percent 0.5 gives (220*1.5) = 330.
         rewardsCoin = (int)((rewardsCoin + coinGain) * coinMultiple);
