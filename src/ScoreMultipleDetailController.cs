@@ -89,6 +89,7 @@ public class ScoreMultipleDetailController : MonoBehaviour {
 		int showLableNumbers = 0;//需要显示的得分个数
 		//隐藏所有之间的label:从第三个开始往后，因为前三张卡片不能往上移动
 		GameObject defaultLabel = cardParent.transform.GetChild (0).gameObject;
+		int staleLables = Mathf.Max (0, cardParent.transform.childCount - 2);
 		//删除之前所有动态添加的lable
 		for (int i = 0; i < cardParent.transform.childCount; i++) {
 			// Children 0 and 1 are kept and everything after them is destroyed. Child 0 is the
@@ -288,9 +289,10 @@ public class ScoreMultipleDetailController : MonoBehaviour {
 		GameObject sumposition = new GameObject("postion");
 		sumposition.transform.parent = cardParent.transform;
 		// The end-of-run block is anchored through a temporary child. Its y is taken from the
-		// child at index showLableNumbers + 1, then moved 100 further down. The world position is
+		// last row added this time (child 1 when none), skipping children still pending destroy,
+		// then moved 100 further down. The world position is
 		// then copied to sumParent, because sumParent has a different parent.
-		Vector3 temPosition = new Vector3 (0, -100 + cardParent.transform.GetChild (showLableNumbers + 1).localPosition.y, 0);
+		Vector3 temPosition = new Vector3 (0, -100 + cardParent.transform.GetChild (showLableNumbers == 0 ? 1 : showLableNumbers + 1 + staleLables).localPosition.y, 0);
 		sumposition.transform.localPosition = temPosition;
 		GameObject sumParent = scoreMultipleDetailController.transform.GetChild(3).GetChild(1).gameObject;
 		sumParent.transform.position = sumposition.transform.position;
