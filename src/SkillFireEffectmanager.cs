@@ -102,7 +102,7 @@ public class SkillFireEffectmanager : MonoBehaviour {
             skillEffect.transform.localPosition = new Vector3(0, 250f, 0);
             skillEffect.transform.localScale = Vector3.one;
             Player.sharedPlayer().SkillActiveAudio.Play();
-            StartCoroutine(DestorySkillEffect(skillEffect));
+            StartCoroutine("DestorySkillEffect", skillEffect);
         }
     
     }
@@ -126,7 +126,7 @@ public class SkillFireEffectmanager : MonoBehaviour {
         skillEffect.transform.localPosition = new Vector3(0, 250f, 0);
         skillEffect.transform.localScale = Vector3.one;
         Player.sharedPlayer().SkillActiveAudio.Play();
-       StartCoroutine(DestorySkillEffect(skillEffect));
+       StartCoroutine("DestorySkillEffect", skillEffect);
     }
 
 
@@ -176,7 +176,7 @@ public class SkillFireEffectmanager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Returns a new list grouped by type in this order: multiplier, score count, coin, then KPI.
+    /// Returns a new list grouped by type in this order: multiplier, score count, coin, KPI, then fly energy.
     /// Entries of the same type keep their input order.
     /// </summary>
     private List<FireDSkillsData> SwithFiredList(List<FireDSkillsData> firedSkillsList)
@@ -224,6 +224,16 @@ public class SkillFireEffectmanager : MonoBehaviour {
             }
         }
 
+
+        // fly energy
+        for (int i = 0; i < firedSkillsList.Count; i++)
+        {
+            if (firedSkillsList[i].skillFiredType == SkillFiredType.FLY_ENERGY_UP)
+            {
+
+                tempRightList.Add(firedSkillsList[i]);
+            }
+        }
 
         //   5   补充  一种技能 先激活 增加的判断：
 
