@@ -828,9 +828,9 @@ public class SkillService : ISkillService
         float addpercent = 0;
         foreach (Buff item in allPermanetBuf)
         {
-            if (item.immediatelyScorepercent != 0)
+            if (item.magnetCoinUpPercent != 0)
             {
-                addpercent += item.immediatelyScorepercent;
+                addpercent += item.magnetCoinUpPercent;
             }
         }
         return addpercent;
