@@ -150,7 +150,8 @@ public class SpeedManager : MonoBehaviour
 
     public void OnSlopeDeacceleratorEnd()
     {
-        StartSpeedTween(speedBackup, 0.2f);
+        if (speedBackup >= 0)
+            StartSpeedTween(speedBackup, 0.2f);
         speedBackup = -1;
     }
 
@@ -185,8 +186,8 @@ public class SpeedManager : MonoBehaviour
                 if (Player.sharedPlayer().deathRushDuration == -1)
                 {    
                     StartSpeedTween(speedBackup, transitionTime);
+                    speedBackup = -1;
                 } 
-                speedBackup = -1;
 
                 cameraTween1.Kill();
                 cameraTween2.Kill();

@@ -27,14 +27,14 @@ public class RunTests : GameTest
 
 	/// <summary>
 	/// The run scene as far as the player needs it: the road rig (camera target, player, followers) on
-	/// a straight 400-unit road, the player's collider, model, effect holder and 57 audio sources, the
+	/// a straight 2000-unit road, the player's collider, model, effect holder and 57 audio sources, the
 	/// camera and the playing UI; then the preloader's Init and the countdown's speed.
 	/// </summary>
 	static Player Run()
 	{
 		GameObject rig = new GameObject("CameraRig");
 		Child(rig.transform, "Main Camera").AddComponent<Camera>().gameObject.tag = "MainCamera";
-		new GameObject("PlayingUI");
+		Child(Child(new GameObject("PlayingUI").transform, "panel").transform, "lines");
 		Child(new GameObject("TianguangRoot").transform, "Tianguang");
 		Child(new GameObject("jieliEffect").transform, "effect");
 		new GameObject("SuperjumpMagnetTrigger").AddComponent<BoxCollider>();
@@ -68,12 +68,15 @@ public class RunTests : GameTest
 		Pool("particles/hudun", 1);
 		Pool("particles/hudun_pengzhuangxiaoshi", 2);
 		Pool("coinEffect", 3);
+		Pool("particles/congci", 1);
+		Pool("particles/Xiaocongci", 1);
+		Pool("particles/jizhongxian", 2);
 		Pool("Coin", 40, typeof(Magnet), typeof(Coin));
 
 		Player run = Player.sharedPlayer();
 		run.Init();
 		Path road = Child(new GameObject("road").transform, "path").AddComponent<Path>();
-		road.vertices = Enumerable.Range(0, 41).SelectMany(i => new[] { new Vector3(0, 0, i * 10), new Vector3(-1, 0, i * 10) }).ToArray();
+		road.vertices = Enumerable.Range(0, 201).SelectMany(i => new[] { new Vector3(0, 0, i * 10), new Vector3(-1, 0, i * 10) }).ToArray();
 		run.roadFollower.speed = 20;
 		run.roadFollower.setPath(road);
 		run.roadFollower.setCurrentProportion(0);
@@ -109,6 +112,19 @@ public class RunTests : GameTest
 		Assert.InRange(Time.time, 8f, 8.1f);
 		Touch(NewCoin());
 		Assert.Equal(1 + 2 + 1, player.coin);
+	}
+
+	[Fact]
+	public void ABoostEndingDuringADeathRushLeavesTheRushToRestoreTheSpeed()
+	{
+		Player player = Run();
+		float speed = player.roadFollower.speed;
+		player.DeathRush();
+		player.GetComponent<SpeedManager>().OnAccelerator();
+		EngineLoop.Run(60);
+		Assert.True(EngineLoop.RunUntil(() => player.deathRushDuration < 0, 60 * 10));
+		EngineLoop.Run(30);
+		Assert.Equal(speed, player.roadFollower.speed);
 	}
 
 	[Fact]
