@@ -25,7 +25,7 @@ public class MarketCoinDataProvider : MonoBehaviour
     static ArrayList arrayList;
     /// <summary>
     /// Parses the bundled table once and caches it. Each line is split on tabs or spaces and blanks
-    /// are removed; a line with fewer than four fields, or an empty trailing line, throws.
+    /// are removed; empty lines are skipped, and a line with fewer than four fields throws.
     /// </summary>
     public static ArrayList GetMarketCoinlistDatas()
     {
@@ -42,6 +42,8 @@ public class MarketCoinDataProvider : MonoBehaviour
                 _da = _data[i].Split('\t', ' ');
 
                 _da = DeleteStringBlank.DeleteBlank(_da);
+                if (_da.Length == 0)
+                    continue;
 
                 MarketCoinData marketCoin = new MarketCoinData(_da[0], _da[1], int.Parse(_da[2]), int.Parse(_da[3]));
                 arrayList.Add(marketCoin);

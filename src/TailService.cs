@@ -26,10 +26,12 @@ public class TailService : ITailService
         for (int j = 0; j < d.Length; j++)
         {
             // Tabs and spaces both split fields, so name, desc and other text columns cannot
-            // contain spaces, and each line needs at least nine non-blank fields after blanks are
-            // removed.
+            // contain spaces; lines with no fields are skipped, and every other line needs at
+            // least nine non-blank fields after blanks are removed.
             string[] bArray = d[j].Split(new char[] { '\t', ' ' });
             bArray = DeleteStringBlank.DeleteBlank(bArray);
+            if (bArray.Length == 0)
+                continue;
             TailData tail = new TailData();
             tail.name = bArray[0];
             tail.id = bArray[1];
