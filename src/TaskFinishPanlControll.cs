@@ -51,10 +51,8 @@ public class TaskFinishPanlControll : MonoBehaviour{
 		StartCoroutine(ShowFX());
 		if(isMoveOut3Seconde)
 		{
-			StartCoroutine(TaskPanelHide());
+			StartCoroutine("TaskPanelHide");
 		}
-		// This second start runs whatever the flag is, so the panel always leaves after 2 seconds.
-		StartCoroutine(TaskPanelHide());
 	}
 
 	IEnumerator ShowFX(){
@@ -66,7 +64,7 @@ public class TaskFinishPanlControll : MonoBehaviour{
 	void TaskPageFinishPanelHide()
 	{
 		// Stopping by name only affects coroutines started by name; TaskPanelHide is started by
-		// reference.
+		// name.
 		this.StopCoroutine("TaskPanelHide");
 		TaskFinishEndTweener = HOTween.To(transform, 0.2f, new TweenParms().Prop("localPosition",startPostion).Ease(EaseType.Linear));
 	}
