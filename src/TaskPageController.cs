@@ -596,7 +596,8 @@ public class TaskPageController : MonoBehaviour
 
         IList<int> addIdList = new List<int>();
 
-        addIdList.Add(taskService.GetMainTasks().id);
+        if (taskService.GetMainTasks() != null)
+            addIdList.Add(taskService.GetMainTasks().id);
         taskService.AddActiveTask(addIdList);
 
         for (int i = 0; i < oldTask.rewards.Count; i++)

@@ -1173,7 +1173,11 @@ public class TaskService : MonoBehaviour , ITaskService {
 				}
 				
 				int[] li=ServiceFactory.SharedFactory.GetLineUpService().GetLineUp();
-				ActualAddActiveTask(GetMainTasks());
+				Task currentMainTask=GetMainTasks();
+				if(currentMainTask!=null)
+				{
+					ActualAddActiveTask(currentMainTask);
+				}
 				IList<Task> dailyTasks=GetTodayDailyTasks();
 				for(int i=0;i<dailyTasks.Count;i++)
 				{

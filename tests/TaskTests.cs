@@ -99,6 +99,19 @@ public class TaskTests : GameTest
 	}
 
 	[Fact]
+	public void AfterTheLastMainTaskTheNextStartStillCountsTheDailyTasks()
+	{
+		while (tasks.GetMainTasks() != null)
+			tasks.SetMainTasksStep(tasks.GetMainTasksStep() + 1);
+		TaskService.ResetTaskService();
+		ITaskService restarted = ServiceFactory.SharedFactory.GetTaskService();
+		Task coinTask = restarted.GetTodayDailyTasks()[0];
+		Mode(coinTask.targetMode & -coinTask.targetMode);
+		restarted.OnKPIChanged(coinTask.targetType, 1);
+		Assert.Equal(1, restarted.GetTaskProgressCurrentCount(coinTask.id));
+	}
+
+	[Fact]
 	public void AnAchievementKeepsCountingAndItsNextLevelTakesOver()
 	{
 		Task jumps = tasks.GetAchievementTaskList()[1];
