@@ -36,9 +36,9 @@ public class TimeService : ITimeService
 		// The interval is stored in seconds; GetCountDownAmount divides by it, so a duration of 0
 		// makes that call throw.
 		PreviewLabs.PlayerPrefs.SetInt(countDownKey + key, duration);
-		// offsetSeconds is passed to AddDays, so a value of 1 moves the start a whole day forward,
-		// not one second.
-		PreviewLabs.PlayerPrefs.SetString(countLastTime + key, UnbiasedTime.Instance.Now().AddDays(offsetSeconds).ToString());
+		// offsetSeconds is passed to AddSeconds, so a value of 1 moves the start one second
+		// forward.
+		PreviewLabs.PlayerPrefs.SetString(countLastTime + key, UnbiasedTime.Instance.Now().AddSeconds(offsetSeconds).ToString());
 	}
 
 	/// <summary>
