@@ -220,8 +220,11 @@ public class ToolService : IToolService
         if (box != null && box.skill.Count != 0)
         {
             string[] result = new string[box.skill.Count];
-            // Only the first skill is filled in; the other array slots stay null.
-            result[0] = box.skill[0].ToString();
+            // Every skill is copied into the array.
+            for (int i = 0; i < box.skill.Count; i++)
+            {
+                result[i] = box.skill[i].ToString();
+            }
             return result;
         }
         else
