@@ -236,6 +236,7 @@ public class ToolTimerSelfControl : MonoBehaviour
         // notification.
         int type = int.Parse(name);
         d.Add("id", type);
+        this.totalTime = 0f;
         NotificationCenter.DefaultCenter.PostNotification(this, NotificationConstant.INGAME_TOOL_COUNTDOWN_OVER, d);
         transform.gameObject.SetActive(false);
     }
