@@ -25,6 +25,7 @@ public class UIPreloader : MonoBehaviour
     public static bool isLastChallenge;
     public static bool GetUserRankFailed = false;
     private List<DownLoadInfo> downLoadListInfos;
+    private bool hideLoadingCoverStarted = false;
     void Start()
     {
         isLastChallenge = false;
@@ -183,8 +184,8 @@ public class UIPreloader : MonoBehaviour
         a2.downPathListInfo = downLoadListInfos;
         a2.downloadCompelete = new DownLoadAssetbnudleManager.DownLoadCompelete(DownCompetle);
         a2.StartDown();
-        // HideLoadingCover starts here without waiting for the content packs. DownCompetle starts
-        // it a second time when the packs finish, so rank requests can go out twice.
+        // HideLoadingCover starts here without waiting for the content packs. DownCompetle calls
+        // it again when the packs finish, and that second call does nothing.
         StartCoroutine(HideLoadingCover());
     }
 
@@ -250,6 +251,11 @@ public class UIPreloader : MonoBehaviour
     /// </summary>
     private IEnumerator HideLoadingCover()
     {
+        if (hideLoadingCoverStarted)
+        {
+            yield break;
+        }
+        hideLoadingCoverStarted = true;
         if (events == null)
         {
             events = ServiceFactory.SharedFactory.GetEventService().GetAllEventInfo();
