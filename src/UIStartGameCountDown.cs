@@ -25,6 +25,7 @@ public class UIStartGameCountDown : MonoBehaviour {
     private static bool mainTaskIsGetScore;
     private static bool mainTaskIsGetScoreComplete;
     private static bool isJustEnterGame;
+    private bool mainTaskSuccessShown;
     // Use this for initialization
     void Start () {
         // Observers are registered by notification name, which matches the public method names
@@ -387,8 +388,9 @@ public class UIStartGameCountDown : MonoBehaviour {
         GameObject TipPanel = mainTaskPanelNormalMode.transform.GetChild(0).gameObject;
         TipPanel.transform.GetChild(1).GetComponent<UILabel>().text = string.Format("{0:N0}", currentCount);
         StartCoroutine(FitLabelLength(TipPanel));
-        if(currentCount <= 0)
+        if(currentCount <= 0 && !mainTaskSuccessShown)
         {
+            mainTaskSuccessShown = true;
             // On success, clockScale is tweened to 0 over 5 s, and the player is made invincible
             // and loses control for that time, before the success page is shown.
             HOTween.To(Player.sharedPlayer(), 5, new TweenParms().Prop("clockScale", 0));
