@@ -47,13 +47,17 @@ public class UpdateBadgeLevelPageController : MonoBehaviour {
     public void UpdateBadgeLevelPageShow()
     {
         updateBadgeLevelPageController.SetActive(true);
+        messageLabel.SetActive(false);
+        sureButton.SetActive(false);
         RefreshPage();
         StartCoroutine(ShowbadgeInfo());
     }
 
     public void UpdateBadgeLevelPageHide()
     {
+        StopAllCoroutines();
         UIAudioController.sharedUIAudio().badgeUpgradeAudio.Stop();
+        badgeEffect.SetActive(false);
         updateBadgeLevelPageController.SetActive(false);
     }
 
