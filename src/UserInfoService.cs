@@ -208,9 +208,8 @@ public class UserInfoService : MonoBehaviour, IUserInfoService
 		StopCoroutine ("PulseRecordLoop");
 		StopCoroutine (PulseRecordLoop ());
 		StopCoroutine ("PulseRecordLoop");
-		// The loop is started with an enumerator, not by name, so the string-based stops elsewhere
-		// may not halt it.
-		StartCoroutine (PulseRecordLoop ());
+		// The loop is started by name, so the string-based stops elsewhere halt it.
+		StartCoroutine ("PulseRecordLoop");
 		Debug.Log ("<color=red>StartCoroutine</color> ");
 	}
 
@@ -1288,15 +1287,15 @@ public class UserInfoService : MonoBehaviour, IUserInfoService
 					}
 
 					// After a day has passed since the stamp, the paid draw count is topped back
-					// up to 3 and the stamp is moved to 9:30 AM of the current date, in MM/dd/yyyy
-					// form, so the next refill waits for the next day past that time.
+					// up to 3 and the stamp is moved to 9:30 AM of the current date, in the current
+					// culture's form, so the next refill waits for the next day past that time.
 					if (costCoinPetTimeSpan.TotalDays >= 1) {
 						AddCostCoinPetCount (3 - GetCostCoinPetCount ());
-						SetCooldown (CD_COST_COIN_PET_KEY, UnbiasedTime.Instance.Now ().ToString ("MM/dd/yyyy") + " 9:30:00 AM");
+						SetCooldown (CD_COST_COIN_PET_KEY, UnbiasedTime.Instance.Now ().Date.AddHours (9).AddMinutes (30).ToString ());
 					}
 					if (costDiamondPetTimeSpan.TotalDays >= 1) {
 						AddCostDiamondPetCount (3 - GetCostDiamondPetCount ());
-						SetCooldown (CD_COST_DIAMOND_PET_KEY, UnbiasedTime.Instance.Now ().ToString ("MM/dd/yyyy") + " 9:30:00 AM");
+						SetCooldown (CD_COST_DIAMOND_PET_KEY, UnbiasedTime.Instance.Now ().Date.AddHours (9).AddMinutes (30).ToString ());
 					}
 
 					int waterCount = ServiceFactory.SharedFactory.GetTimeService ().GetCountDownAmount (CD_STRENGTH_KEY);
