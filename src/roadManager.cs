@@ -481,11 +481,12 @@ public class RoadFollower : MonoBehaviour
 							Debug.LogError ("road split force switch!!!");
 							OnTriggerEnter(pathAhead.transform.parent.FindChild("RoadTrigger").GetComponent<BoxCollider>());
 							pathScript = nextPathScript;
-						}else{
-							sleepWalking = true;
+							nextPathScript = null;
 						}
-						
-						return;
+						if(pathScript==null){
+							sleepWalking = true;
+							return;
+						}
 					}
 					
 					if (!reverse) {
