@@ -87,7 +87,7 @@ public class BossLocker : MonoBehaviour {
     /// </summary>
     void Guide()
     {
-        if (ServiceFactory.SharedFactory.GetGuideService().GetGuideIndex() == 49 || ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() != 4)
+        if (ServiceFactory.SharedFactory.GetGuideService().GetGuideIndex() == 49 || ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() != GameModeService.CHALLANGE_MODE)
         {
             if (ServiceFactory.SharedFactory.GetGuideService().GetIsFirstLigtGuide(50) || ServiceFactory.SharedFactory.GetGuideService().GetIsFirstLigtGuide(49))
             {

@@ -54,7 +54,7 @@ public class BossPlayingUiOutorInScreen : MonoBehaviour {
     {
         // In mode 4 the score, coin and beishou group is never toggled, so it keeps whatever state
         // it had.
-        if (ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() != 4)
+        if (ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() != GameModeService.CHALLANGE_MODE)
         {
             scoreAnchor.SetActive(true);
             coinAnchor.SetActive(true);
@@ -64,7 +64,7 @@ public class BossPlayingUiOutorInScreen : MonoBehaviour {
     }
     public void InGameScorePanelHide()
     {
-        if (ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() != 4)
+        if (ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() != GameModeService.CHALLANGE_MODE)
         {
             scoreAnchor.SetActive(false);
             coinAnchor.SetActive(false);
@@ -77,7 +77,7 @@ public class BossPlayingUiOutorInScreen : MonoBehaviour {
     {
         // Shows the group only when the dodge pause is not needed; the out-of-screen method below
         // requires the opposite, so a single call toggles at most one way.
-        if (!Player.sharedPlayer().GetIsNeedPuaseDodgeStatus() && ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() != 4)
+        if (!Player.sharedPlayer().GetIsNeedPuaseDodgeStatus() && ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() != GameModeService.CHALLANGE_MODE)
         {
 
             scoreAnchor.SetActive(true);
@@ -90,7 +90,7 @@ public class BossPlayingUiOutorInScreen : MonoBehaviour {
 
     public void InGameUiOutOfScreen()
     {
-        if (Player.sharedPlayer().GetIsNeedPuaseDodgeStatus() && ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() != 4)
+        if (Player.sharedPlayer().GetIsNeedPuaseDodgeStatus() && ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() != GameModeService.CHALLANGE_MODE)
         {
 
             scoreAnchor.SetActive(false);
@@ -110,7 +110,7 @@ public class BossPlayingUiOutorInScreen : MonoBehaviour {
         pausePanel.SetActive(true);
         // The challenge UI is touched only in mode 4, while the other top-left panels are toggled
         // in every mode.
-        if (ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() == 4)
+        if (ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() == GameModeService.CHALLANGE_MODE)
         {
             challengePlayingUi.SetActive(true);
         }
@@ -125,7 +125,7 @@ public class BossPlayingUiOutorInScreen : MonoBehaviour {
         eventTarget.SetActive(false);
         pushMapTsakPanel.SetActive(false);
         pausePanel.SetActive(false);
-        if (ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() == 4)
+        if (ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() == GameModeService.CHALLANGE_MODE)
         {
             challengePlayingUi.SetActive(false);
         }

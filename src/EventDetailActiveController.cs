@@ -532,7 +532,7 @@ public class EventDetailActiveController : MonoBehaviour {
 		// Gives the tries effect time to play before the scene changes. Until then, buttons stay
 		// frozen by StartEventGame.
 		yield return new WaitForSeconds (0.6f);
-		ServiceFactory.SharedFactory.GetGameModeService ().SetLastGameMode(8);
+		ServiceFactory.SharedFactory.GetGameModeService ().SetLastGameMode(GameModeService.EVENT_MODE);
 
 		// Buttons are unfrozen here, after the wait, and not in StartEventGame.
 		MyButton.isFreeze = false;
@@ -545,9 +545,9 @@ public class EventDetailActiveController : MonoBehaviour {
 		ServiceFactory.SharedFactory.GetToolService ().UseMyseriousBox();
 		if (eventInstance.eventType!=1) {
 			// The second argument is true only for type 1 (timed) events.
-			GameStarter.SharedGameStarter.StartGame(8, false);
+			GameStarter.SharedGameStarter.StartGame(GameModeService.EVENT_MODE, false);
 		} else {
-			GameStarter.SharedGameStarter.StartGame(8, true);
+			GameStarter.SharedGameStarter.StartGame(GameModeService.EVENT_MODE, true);
 		}
          yield return null;
 	}

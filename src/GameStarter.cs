@@ -43,7 +43,7 @@ public class GameStarter : MonoBehaviour
 	{
 		MyButton.isFreeze = true;
 		preloader = GameObject.Find("UIPreLoader").gameObject;
-		if (gameMode == 2 || gameMode == 8 || gameMode == 16)
+		if (gameMode == GameModeService.NORMAL_MODE || gameMode == GameModeService.EVENT_MODE || gameMode == GameModeService.PUSH_MAP_MODE)
 		{
 			if (ServiceFactory.SharedFactory.GetGuideService().GetGuideIndex() == -1)
 			{
@@ -77,7 +77,7 @@ public class GameStarter : MonoBehaviour
 		
 		//set game mode
 		ServiceFactory.SharedFactory.GetGameModeService().SetCurrentGameMode(gameMode);
-		if (gameMode == 16)
+		if (gameMode == GameModeService.PUSH_MAP_MODE)
 		{
 			ServiceFactory.SharedFactory.GetGameModeService().SetIstOpushMap(true);
 			int mapTestTypeIndex = ServiceFactory.SharedFactory.GetTaskService().GetPushMapNormalTaskStep();
@@ -103,15 +103,15 @@ public class GameStarter : MonoBehaviour
 		
 		//flurryagent start
 		
-		if (gameMode == 2)
+		if (gameMode == GameModeService.NORMAL_MODE)
 		{
 			FlurryAgent.logEvent("START_GAME_FLURRY_AGENT_NORMAL_MODE",null,true);
 		}
-		else if(gameMode == 8)
+		else if(gameMode == GameModeService.EVENT_MODE)
 		{
 			FlurryAgent.logEvent("START_GAME_FLURRY_AGENT_EVENT_MODE",null,true);
 		}
-		else if(gameMode == 4)
+		else if(gameMode == GameModeService.CHALLANGE_MODE)
 		{
 			FlurryAgent.logEvent("START_GAME_FLURRY_AGENT_CHALLENGE_MODE",null,true);
 		}
@@ -151,14 +151,14 @@ public class GameStarter : MonoBehaviour
 		
 		// Mode 2 keeps the default offsets; mode 16 shares the same parent but shifts right; mode
 		// 8 uses a different control.
-		if (gameMode == 2 || gameMode == 8 || gameMode == 16)
+		if (gameMode == GameModeService.NORMAL_MODE || gameMode == GameModeService.EVENT_MODE || gameMode == GameModeService.PUSH_MAP_MODE)
 		{
 			//Activy 1:
-			if (gameMode == 2)
+			if (gameMode == GameModeService.NORMAL_MODE)
 			{
 				shuidifankuitexiaoParent = GameObject.Find("1-startButton").transform.gameObject;
 			}
-			else if (gameMode == 16)
+			else if (gameMode == GameModeService.PUSH_MAP_MODE)
 			{
 				shuidifankuitexiaoParent = GameObject.Find("1-startButton").transform.gameObject;
 		

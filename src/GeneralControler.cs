@@ -130,7 +130,7 @@ public class GeneralControler : MonoBehaviour
 				}
 				//挑战模式下完成当前徽章任务
 				else if(cheatsList[0]==0&&cheatsList[1]==1&&cheatsList[2]==0&&cheatsList[3]==1&&cheatsList[4]==1&&cheatsList[5]==0&&cheatsList[6]==0&&cheatsList[7]==0&&cheatsList[8]==1&&cheatsList[9]==0&&cheatsList[10]==1&&cheatsList[11]==0&&cheatsList[12]==0&&cheatsList[13]==1&&
-				        ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() == 4)
+				        ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() == GameModeService.CHALLANGE_MODE)
 				{
 					int level = ServiceFactory.SharedFactory.GetBadgeService().GetBadgeLevel();
 					IList<Task> tasks = ServiceFactory.SharedFactory.GetTaskService().GetBadgeTasks(level);

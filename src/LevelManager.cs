@@ -83,7 +83,7 @@ public class LevelManager : MonoBehaviour
         LoadPushMapStartData();
         this.iGamePatternStringServer = ServiceFactory.SharedFactory.GetGamePatternStringServer();
         int index = ServiceFactory.SharedFactory.GetGuideService().GetGuideIndex();
-        if (ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() == 8)
+        if (ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() == GameModeService.EVENT_MODE)
         {
             int eventId = ServiceFactory.SharedFactory.GetEventLocalService().ReadLastUnderwayEventId();
             Debug.LogError("id========================" + eventId);
@@ -102,7 +102,7 @@ public class LevelManager : MonoBehaviour
                 this.iGamePatternStringServer.ReadPatternObjectData("level_map");
             } 
         }
-        else if (ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() == 4)
+        else if (ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() == GameModeService.CHALLANGE_MODE)
         {
             int badgeGrade = ServiceFactory.SharedFactory.GetBadgeService().GetBadgeLevel();
             IList<Task> tempTaskList = ServiceFactory.SharedFactory.GetTaskService().GetBadgeTasks(badgeGrade);
@@ -118,7 +118,7 @@ public class LevelManager : MonoBehaviour
             Debug.LogError("挑战球等级=="+assignMap);
             LoadLevelData("level_map_"+assignMap);
         }
-        else if (ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() == 16)
+        else if (ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() == GameModeService.PUSH_MAP_MODE)
         {
             Debug.Log("<color=teal>there??????????????????????????????</color> ");
             string levelPushMap = PlayerPrefs.GetString(UiGuiButton.CHEAT_PUSH_MAP_LOAD_MAP);
@@ -185,7 +185,7 @@ public class LevelManager : MonoBehaviour
     /// </summary>
     public void GotoNextLevel()
     {
-        if(ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() == 16)
+        if(ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() == GameModeService.PUSH_MAP_MODE)
         {
             int index_ = ServiceFactory.SharedFactory.GetTaskService().GetMainTasks().id;
 
@@ -342,7 +342,7 @@ public class LevelManager : MonoBehaviour
         {
             LoadLevelDataFromString(ServiceFactory.SharedFactory.GetDownLoadServer().Load("level_map"));
         }
-        else if (ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() == 16)
+        else if (ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() == GameModeService.PUSH_MAP_MODE)
         {
 			TextAsset ta = Resources.Load(mapName) as TextAsset;
 			if(ta == null)

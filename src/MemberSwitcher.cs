@@ -52,7 +52,7 @@ public class MemberSwitcher : PoolObjectBehavior
         guangshuContainer.SetActive(true);
         container.SetActive(true);
         transform.GetComponent<BoxCollider>().enabled = true;
-        if (ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() == 4)
+        if (ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() == GameModeService.CHALLANGE_MODE)
         {
             container.SetActive(false);
         }
@@ -76,7 +76,7 @@ public class MemberSwitcher : PoolObjectBehavior
         if (other.gameObject.name == "PlayerNoumenon" && !Player.sharedPlayer().isSuccessMode)
         {
             // Player collide with this
-            if (ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() == 4)//明星赛不能切换评审
+            if (ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() == GameModeService.CHALLANGE_MODE)//明星赛不能切换评审
             {
                 return;
             }

@@ -161,7 +161,7 @@ public class RebirthPageController : MonoBehaviour
 
         // Mode 16 with a push-map task step of 10 or less counts as an early stage: a longer 8
         // second countdown and an extra hint child are shown.
-        if (ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() == 16)
+        if (ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() == GameModeService.PUSH_MAP_MODE)
         {
             if (ServiceFactory.SharedFactory.GetTaskService().GetPushMapNormalTaskStep() <= 10)
             {
@@ -244,7 +244,7 @@ public class RebirthPageController : MonoBehaviour
 
             // During early stages the count label is hidden and the three-revive limit is not
             // applied.
-            if (ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() == 16 && ServiceFactory.SharedFactory.GetTaskService().GetPushMapNormalTaskStep() <= 10)
+            if (ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() == GameModeService.PUSH_MAP_MODE && ServiceFactory.SharedFactory.GetTaskService().GetPushMapNormalTaskStep() <= 10)
             {
                 diamaondRebirthDes.gameObject.SetActive(false);
 
@@ -388,7 +388,7 @@ public class RebirthPageController : MonoBehaviour
             return needDiamondToRebirthInGuide[thisDiamondRebirthIndex];
         }
 
-        if (ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() == 16)
+        if (ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() == GameModeService.PUSH_MAP_MODE)
         {
             if (ServiceFactory.SharedFactory.GetTaskService().GetPushMapNormalTaskStep() <= 10)
             {

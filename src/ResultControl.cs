@@ -241,7 +241,7 @@ public class ResultControl:MonoBehaviour
 
         // Records are not kept during the first two guide steps (index 0 and 1) or in mode 16; the
         // same three-part check gates the record icon, the history label and RecordGameData.
-        if (rewardsScore > historyScore && (ServiceFactory.SharedFactory.GetGuideService().GetGuideIndex() != 0 && ServiceFactory.SharedFactory.GetGuideService().GetGuideIndex() != 1 && ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() != 16))
+        if (rewardsScore > historyScore && (ServiceFactory.SharedFactory.GetGuideService().GetGuideIndex() != 0 && ServiceFactory.SharedFactory.GetGuideService().GetGuideIndex() != 1 && ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() != GameModeService.PUSH_MAP_MODE))
         {
             ServiceFactory.SharedFactory.GetUserInfoService().SetMaxScore(rewardsScore, lastId);
             Debug.LogError("yijing jilu zuigao fen");
@@ -520,7 +520,7 @@ public class ResultControl:MonoBehaviour
     private void EnterACCScore()
     {
         upPanel.transform.GetChild(4).gameObject.SetActive(true);
-        if ((ServiceFactory.SharedFactory.GetGuideService().GetGuideIndex() != 0 && ServiceFactory.SharedFactory.GetGuideService().GetGuideIndex() != 1 && ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() != 16))
+        if ((ServiceFactory.SharedFactory.GetGuideService().GetGuideIndex() != 0 && ServiceFactory.SharedFactory.GetGuideService().GetGuideIndex() != 1 && ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() != GameModeService.PUSH_MAP_MODE))
             upPanel.transform.GetChild(2).GetComponent<UILabel>().text = historyScore.ToString();
         else
             upPanel.transform.GetChild(2).GetComponent<UILabel>().text = "----";
@@ -560,7 +560,7 @@ public class ResultControl:MonoBehaviour
     private void ACCHistoryScore()
     {
         GameObject historyIcon = this.transform.GetChild(0).GetChild(1).GetChild(3).gameObject;
-        if (historyScore < rewardsScore && ServiceFactory.SharedFactory.GetGuideService().GetGuideIndex() != 0 && ServiceFactory.SharedFactory.GetGuideService().GetGuideIndex() != 1 && ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() != 16)
+        if (historyScore < rewardsScore && ServiceFactory.SharedFactory.GetGuideService().GetGuideIndex() != 0 && ServiceFactory.SharedFactory.GetGuideService().GetGuideIndex() != 1 && ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() != GameModeService.PUSH_MAP_MODE)
         {
             Player.sharedPlayer().recordBrokenAudio.Play();
             historyIcon.SetActive(true);
@@ -595,7 +595,7 @@ public class ResultControl:MonoBehaviour
         nameSequence.Play();
         expSequence.Play();
 
-        if (historyScore < rewardsScore && ServiceFactory.SharedFactory.GetGuideService().GetGuideIndex() != 0 && ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() != 16)
+        if (historyScore < rewardsScore && ServiceFactory.SharedFactory.GetGuideService().GetGuideIndex() != 0 && ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() != GameModeService.PUSH_MAP_MODE)
         {
             this.transform.GetChild(0).GetChild(1).GetChild(2).GetComponent<UILabel>().text = rewardsScore.ToString();
         }
@@ -1309,7 +1309,7 @@ public class ResultControl:MonoBehaviour
     
             // Tournament mode (8) uploads the score before returning; other modes go straight
             // back.
-            if (ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() == 8)
+            if (ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() == GameModeService.EVENT_MODE)
             {
                 Debug.LogError("进这里了么？");
                 UpdateEventData();
@@ -1396,7 +1396,7 @@ public class ResultControl:MonoBehaviour
             lastEventId = ServiceFactory.SharedFactory.GetEventLocalService().ReadLastUnderwayEventId();
         }
 
-        if (rewardsScore > historyScore && ServiceFactory.SharedFactory.GetGuideService().GetGuideIndex() != 0 && ServiceFactory.SharedFactory.GetGuideService().GetGuideIndex() != 1 && ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() != 16)
+        if (rewardsScore > historyScore && ServiceFactory.SharedFactory.GetGuideService().GetGuideIndex() != 0 && ServiceFactory.SharedFactory.GetGuideService().GetGuideIndex() != 1 && ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() != GameModeService.PUSH_MAP_MODE)
             ServiceFactory.SharedFactory.GetUserInfoService().SetMaxScore(rewardsScore, lastEventId);
         #region  Guide
         // Advances the guide one step for each finished run, after the record check above that

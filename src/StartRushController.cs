@@ -32,7 +32,7 @@ public class StartRushController : MonoBehaviour {
 
 
         // Game mode 4 never offers the rush button.
-        if (ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() == 4)
+        if (ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() == GameModeService.CHALLANGE_MODE)
         {
 
             transform.GetChild(0).gameObject.SetActive(false);

@@ -142,7 +142,7 @@ public class UIPause : MonoBehaviour {
 	void GotoResult () {
 		Time.timeScale = 1.0f;
 		// In game mode 4 the player goes to the challenge defeat page instead of the rebirth flow.
-		if( ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() == 4 )
+		if( ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() == GameModeService.CHALLANGE_MODE )
 		{
 			pauseCenter.PostNotification(this, NotificationConstant.INGAME_PAUSE_PAGE_HIDE);
 			pauseCenter.PostNotification(this, NotificationConstant.INGAME_RETURN_GAME , null );

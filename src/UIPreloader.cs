@@ -300,7 +300,7 @@ public class UIPreloader : MonoBehaviour
     {
         NotificationCenter.DefaultCenter.PostNotification(this, NotificationConstant.UI_HOME_ACTIVE_SHOW);
         CheckFreshmenGuideStatus();
-        ServiceFactory.SharedFactory.GetGameModeService().SetCurrentGameMode(1);
+        ServiceFactory.SharedFactory.GetGameModeService().SetCurrentGameMode(GameModeService.UI_MODE);
         int lastMode = ServiceFactory.SharedFactory.GetGameModeService().GetLastGameMode();
         EventLocalService.isNormalDetailPage = true;
         GeneralControler.canShowGeneralMessage = true;
@@ -308,7 +308,7 @@ public class UIPreloader : MonoBehaviour
         // return only happens once.
         if (lastMode == 4)
         {
-            ServiceFactory.SharedFactory.GetGameModeService().SetLastGameMode(1);
+            ServiceFactory.SharedFactory.GetGameModeService().SetLastGameMode(GameModeService.UI_MODE);
             NotificationCenter.DefaultCenter.PostNotification(this, NotificationConstant.UI_BADGE_PANEL_SHOW);
             isLastChallenge = true;
             isPassGuideActive = true;
@@ -316,7 +316,7 @@ public class UIPreloader : MonoBehaviour
         else if (lastMode == 8)
         {
             isPassGuideActive = true;
-            ServiceFactory.SharedFactory.GetGameModeService().SetLastGameMode(1);
+            ServiceFactory.SharedFactory.GetGameModeService().SetLastGameMode(GameModeService.UI_MODE);
             int eventId = ServiceFactory.SharedFactory.GetEventLocalService().ReadLastUnderwayEventId();
             Debug.LogError(EventLocalService.netStat);
             Debug.LogError("赛事ID:" + eventId);
@@ -489,7 +489,7 @@ public class UIPreloader : MonoBehaviour
                 }
                 else
                 {
-                    ServiceFactory.SharedFactory.GetGameModeService().SetCurrentGameMode(1);
+                    ServiceFactory.SharedFactory.GetGameModeService().SetCurrentGameMode(GameModeService.UI_MODE);
                     ServiceFactory.SharedFactory.GetGuideService().SetGuideIndex(0);
                     Debug.Log("<color=teal>2222222222222222</color> ");
                 }
@@ -544,7 +544,7 @@ public class UIPreloader : MonoBehaviour
                 {
                     Debug.Log("<color=teal>66666666666666</color> ");
                     ServiceFactory.SharedFactory.GetGuideService().SetGuideIndex(guideIndex);
-                    ServiceFactory.SharedFactory.GetGameModeService().SetCurrentGameMode(16);
+                    ServiceFactory.SharedFactory.GetGameModeService().SetCurrentGameMode(GameModeService.PUSH_MAP_MODE);
                     ServiceFactory.SharedFactory.GetGameModeService().SetIstOpushMap(true);
                 }
                 else
@@ -783,7 +783,7 @@ public class UIPreloader : MonoBehaviour
                 }
                 else if (guideStep >= 7 && guideStep <= 11)
                 {
-                    ServiceFactory.SharedFactory.GetGameModeService().SetCurrentGameMode(8);
+                    ServiceFactory.SharedFactory.GetGameModeService().SetCurrentGameMode(GameModeService.EVENT_MODE);
                     ServiceFactory.SharedFactory.GetGuideService().SetGuideStep(11);
                 }
 
@@ -834,7 +834,7 @@ public class UIPreloader : MonoBehaviour
             else if (guideIndex == 31)
             {
                 ServiceFactory.SharedFactory.GetGuideService().SetGuideStep(2);
-                ServiceFactory.SharedFactory.GetGameModeService().SetCurrentGameMode(4);
+                ServiceFactory.SharedFactory.GetGameModeService().SetCurrentGameMode(GameModeService.CHALLANGE_MODE);
             }
             else if (guideIndex == 36)
             {

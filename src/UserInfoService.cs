@@ -1443,7 +1443,7 @@ public class UserInfoService : MonoBehaviour, IUserInfoService
 		float teamUpMultiplier = ServiceFactory.SharedFactory.GetLineUpService().GetTeamScoreMultiplier(isDetailPage);
 		// Event bonuses apply in game mode 8 or on the detail page, using the latest running
 		// event.
-		if (ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() == 8 || isDetailPage) {
+		if (ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() == GameModeService.EVENT_MODE || isDetailPage) {
 			isEventBonus = true;
 			int eventId = ServiceFactory.SharedFactory.GetEventLocalService ().ReadLastUnderwayEventId ();
 			eventInfo = ServiceFactory.SharedFactory.GetEventLocalService ().GetAssignEventInfo (eventId);
