@@ -115,7 +115,7 @@ public class AchievementTaskControll : MonoBehaviour {
 			thisobj.transform.GetChild(0).GetChild(2).GetComponent<UISprite>().spriteName="new_task_jindu";
 		}
 		// Bar width scales to 75 pixels; 3 of 10 gives 22.
-		float _half =(float)currentCount/(float)targetCount;
+		float _half =currentCount/(float)targetCount;
 		thisobj.transform.GetChild(0).GetChild(2).GetComponent<UISprite>().width = (int)(_half * 75);
 
 		Debug.LogError("achievementTask[listId-1].disc==="+achievementTask[listId-1].disc);

@@ -25,7 +25,7 @@ public class BadgeTasksProgress : MonoBehaviour {
 	{
 		int currentGameMode = ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode();
 
-		if(currentGameMode == (int)GameModeService.NORMAL_MODE)
+		if(currentGameMode == GameModeService.NORMAL_MODE)
 		{
 			// If every task is complete the loop never breaks, so the first task is shown; an
 			// empty task list shows nothing.

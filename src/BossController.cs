@@ -612,7 +612,7 @@ public class BossController : MonoBehaviour
 
 	private void EatCoin(TweenEvent data)
 	{
-		int i = (int)((object[])data.parms)[0];
+		int i = (int)data.parms[0];
 		// Snaps each coin onto the player when its slot arrives. The whole package is destroyed
 		// ATTACK_TIME later in ChangeAccackOverStatus.
 		coinPackge.transform.GetChild(i).GetChild(0).position = Player.sharedPlayer().transform.GetChild(0).position;

@@ -16,7 +16,7 @@ public class DictionaryTest : MonoBehaviour {
         var str = "sharp";
         for (int i = 0; i < str.Length; i++) {
             var c = str[i];
-            int n = (int)c;
+            int n = c;
             sumAscii += n;
         }
         // Dictionary.Add throws on a duplicate key, so running Start twice on the same component
@@ -29,7 +29,7 @@ public class DictionaryTest : MonoBehaviour {
         sumAscii = 0;
         for (int i = 0; i < col.Length; i++) {
             var c = col[i];
-            int n = (int)c;
+            int n = c;
             sumAscii += n;
         }
         dic.Add("Collection", sumAscii);

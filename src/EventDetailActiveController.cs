@@ -65,7 +65,7 @@ public class EventDetailActiveController : MonoBehaviour {
 			}
 			transform.DetachChildren();
 		}
-		GameObject eventPrefab = (GameObject)Instantiate (Resources.Load ("PagePrefab/EventDetailPageContainer")) as GameObject;	
+		GameObject eventPrefab = (GameObject)Instantiate (Resources.Load ("PagePrefab/EventDetailPageContainer"));	
 		eventPrefab.transform.parent = transform;
 		eventPrefab.transform.localScale = Vector3.one;
 		eventPrefab.transform.localPosition = Vector3.zero;

@@ -21,7 +21,7 @@ public class GradeUpControl: MonoBehaviour {
 		timeSlier = transform.GetChild(0).transform.GetChild(0).transform.GetChild(0).transform.GetChild(0).GetComponent<UISprite>();
 		// Hidden first so that it stays hidden in grade mode and when no booster is owned.
 		transform.GetChild(0).gameObject.SetActive(false);
-		if (ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() == (int)GameModeService.CHALLANGE_MODE) {
+		if (ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() == GameModeService.CHALLANGE_MODE) {
 			transform.GetChild(0).gameObject.SetActive(false);
 			return ;
 		}

@@ -753,7 +753,7 @@ public class HomeControler : MonoBehaviour {
 
     private void DownLoadImagetCompelete(bool iscomplete)
     {
-        DownLoadImage downPic = (DownLoadImage)this.gameObject.GetComponent<DownLoadImage>();
+        DownLoadImage downPic = this.gameObject.GetComponent<DownLoadImage>();
         Destroy(downPic);
         Debug.LogError(iscomplete);
         Debug.LogError("netstat=====" + iscomplete);

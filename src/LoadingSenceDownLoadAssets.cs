@@ -13,7 +13,7 @@ public class LoadingSenceDownLoadAssets : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		DownAssetBundle temp=((GameObject)gameObject).AddComponent<DownAssetBundle>();
+		DownAssetBundle temp=gameObject.AddComponent<DownAssetBundle>();
 		InitDownLoadLists();
 		temp.downloadLists=doanLoadLists;
 		temp.downLoadAllAsseteCompeleteEvent=new DownAssetBundle.DownLoadAllAsseteCompelete(DownLoadComPlete);

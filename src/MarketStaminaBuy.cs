@@ -53,7 +53,7 @@ public class MarketStaminaBuy : MonoBehaviour
 	{
 		refreshCenter.PostNotification (this, NotificationConstant.UI_REFRESH_STAMINA_COUNT);
 		refreshCenter.PostNotification (this, NotificationConstant.UI_REFRESH_DIAMOND_COUNT);
-		refreshCenter.PostNotification (this, NotificationConstant.UI_REFRESH_STAMINA_COUNT, (Hashtable)null);
+		refreshCenter.PostNotification (this, NotificationConstant.UI_REFRESH_STAMINA_COUNT, null);
 	}
 	public void MarketStaminaSuccess(Notification buyInfomation)
 	{
@@ -74,7 +74,7 @@ public class MarketStaminaBuy : MonoBehaviour
 		ServiceFactory.SharedFactory.GetUserInfoService().AddStrengthCount(regainlistData.value, true);
 
 		System.Collections.Generic.IDictionary<string, string> dic = new System.Collections.Generic.Dictionary<string, string>();//dictionary can not use initialize list
-		dic.Add ("BUY_STAMINA_FLURRY_AGENT_SUCCESS", ((int)regainlistData.value).ToString());
+		dic.Add ("BUY_STAMINA_FLURRY_AGENT_SUCCESS", regainlistData.value.ToString());
 		FlurryAgent.logEvent ("BUY_STAMINA_FLURRY_AGENT", dic, false);
 		
 		ServiceFactory.SharedFactory.GetTaskService ().OnKPIChanged (TaskService.TARGET_TYPE_WATER_BUY, 1);

@@ -11,7 +11,7 @@ public class MarketStaminaStaticDisplay : MonoBehaviour
 		// price and label 1 the value.
 		for (int i = 0; i < datalist.Count; i++)
 		{
-			MarketStaminaData data = (MarketStaminaData)(datalist[i] as MarketStaminaData); 
+			MarketStaminaData data = datalist[i] as MarketStaminaData; 
 			
 			GameObject item = transform.GetChild(i).gameObject;
 			GameObject GOCost = item.transform.GetChild(0).GetChild(0).gameObject;

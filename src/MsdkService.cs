@@ -130,26 +130,26 @@ public class MsdkService : MonoBehaviour
         {
             Debug.Log("购买成功");
 
-            NotificationCenter.DefaultCenter.PostNotification(this, (string)NotificationConstant.UI_SDK_PAY_SUCCESS);
+            NotificationCenter.DefaultCenter.PostNotification(this, NotificationConstant.UI_SDK_PAY_SUCCESS);
 
         }
 
         else if (payIndex == "1")
         {
             Debug.Log("用户取消");
-            NotificationCenter.DefaultCenter.PostNotification(this, (string)NotificationConstant.UI_SDK_PAY_CANCLE);
+            NotificationCenter.DefaultCenter.PostNotification(this, NotificationConstant.UI_SDK_PAY_CANCLE);
         }
 
         else if (payIndex == "-1")
         {
             Debug.Log("支付状态");
-            NotificationCenter.DefaultCenter.PostNotification(this, (string)NotificationConstant.UI_SDK_PAY_CANCLE);
+            NotificationCenter.DefaultCenter.PostNotification(this, NotificationConstant.UI_SDK_PAY_CANCLE);
         }
 
         else
         {
             Debug.Log("支付出错");
-            NotificationCenter.DefaultCenter.PostNotification(this, (string)NotificationConstant.UI_SDK_PAY_CANCLE);
+            NotificationCenter.DefaultCenter.PostNotification(this, NotificationConstant.UI_SDK_PAY_CANCLE);
         }
     }
 
@@ -252,7 +252,7 @@ public class MsdkService : MonoBehaviour
         while (true)
         {
             yield return new WaitForSeconds(1f);
-            NotificationCenter.DefaultCenter.PostNotification(this, (string)NotificationConstant.UI_LOADING_JUHUA_PANEL_SHOW);
+            NotificationCenter.DefaultCenter.PostNotification(this, NotificationConstant.UI_LOADING_JUHUA_PANEL_SHOW);
             Debug.LogWarning("coroutineeeeeeeeeeeeeeeee====================");
             
             if (System.IO.File.Exists(Application.persistentDataPath + "/Screenshot" + (GetImageIndex() + 1) + ".png"))
@@ -299,7 +299,7 @@ public class MsdkService : MonoBehaviour
         }
 
         SetImageIndex(GetImageIndex() + 1);
-        NotificationCenter.DefaultCenter.PostNotification(this, (string)NotificationConstant.UI_LOADING_JUHUA_PANEL_HIDE);
+        NotificationCenter.DefaultCenter.PostNotification(this, NotificationConstant.UI_LOADING_JUHUA_PANEL_HIDE);
         MyButton.isFreeze = false;
         Time.timeScale = 1f;
     }
@@ -361,7 +361,7 @@ public class MsdkService : MonoBehaviour
         }
         myLogret = ret;
 
-        NotificationCenter.DefaultCenter.PostNotification(this, (string)NotificationConstant.UI_LOGIN_CALL_BACK);
+        NotificationCenter.DefaultCenter.PostNotification(this, NotificationConstant.UI_LOGIN_CALL_BACK);
 
     }
 
@@ -442,7 +442,7 @@ public class MsdkService : MonoBehaviour
             diffAcount = true;
             message = "异账号！";
             Debug.LogError("异账号！");
-            NotificationCenter.DefaultCenter.PostNotification(this, (string)NotificationConstant.UI_SDK_DIF_ACCOUNT);
+            NotificationCenter.DefaultCenter.PostNotification(this, NotificationConstant.UI_SDK_DIF_ACCOUNT);
 
         }
         else if (ret.flag == (int)eFlag.Wakeup_YSDK_Token_Expired)
@@ -455,7 +455,7 @@ public class MsdkService : MonoBehaviour
 
             Hashtable data = new Hashtable();
             data.Add(ConmonPop.GENERAL_MESSAGE_KEY, "登录超时，即将重新登录");
-            NotificationCenter.DefaultCenter.PostNotification(this, (string)NotificationConstant.UI_GENERAL_POP, data);
+            NotificationCenter.DefaultCenter.PostNotification(this, NotificationConstant.UI_GENERAL_POP, data);
             StartCoroutine(GotoLoadScene());
         }
         else
@@ -468,7 +468,7 @@ public class MsdkService : MonoBehaviour
 
             Hashtable data = new Hashtable();
             data.Add(ConmonPop.GENERAL_MESSAGE_KEY, "登录超时，即将重新登录");
-            NotificationCenter.DefaultCenter.PostNotification(this, (string)NotificationConstant.UI_GENERAL_POP, data);
+            NotificationCenter.DefaultCenter.PostNotification(this, NotificationConstant.UI_GENERAL_POP, data);
             StartCoroutine(GotoLoadScene());
         }
         Debug.Log(ret.ToString());
@@ -495,7 +495,7 @@ public class MsdkService : MonoBehaviour
             return;
         }
         myRelationRet = ret;
-        NotificationCenter.DefaultCenter.PostNotification(this, (string)NotificationConstant.UI_GET_USER_RET_CALL_BACK);
+        NotificationCenter.DefaultCenter.PostNotification(this, NotificationConstant.UI_GET_USER_RET_CALL_BACK);
         if (ret.persons[0] != null && ret.persons[0].nickName != null)
         {
             ServiceFactory.SharedFactory.GetUserService().SetUserNikeName(ret.persons[0].nickName);

@@ -129,9 +129,9 @@ public class ObstacleManager : MonoBehaviour
 	{
 		if (!ServiceFactory.isUsedLevelNodeDataFromByte)
 		{
-			return currentObstacleContainer != (GameObject) null && currentPath != (Path) null;
+			return currentObstacleContainer != null && currentPath != null;
 		}
-		return currentPath != (Path) null && nowPatternNodeData != null;
+		return currentPath != null && nowPatternNodeData != null;
 	}
 
 	/// <summary>

@@ -1575,7 +1575,7 @@ public class Player : MonoBehaviour
             UpdateScore();
         }
 
-        if (currentGameMode == (int)GameModeService.NORMAL_MODE && lastHistoryScore != 0 && isNewRecordShow == false && score > lastHistoryScore && !isNeedPuaseDodgeStatus)
+        if (currentGameMode == GameModeService.NORMAL_MODE && lastHistoryScore != 0 && isNewRecordShow == false && score > lastHistoryScore && !isNeedPuaseDodgeStatus)
         {
             isNewRecordShow = true;
             NotificationCenter.DefaultCenter.PostNotification(this, NotificationConstant.INGAME_NEW_RECORD_SHOW);
@@ -2692,7 +2692,7 @@ public class Player : MonoBehaviour
 
         // Interactive levels go straight to the defeat page with no rebirth countdown. Other modes
         // show the rebirth page after about 1.8 s.
-        if (gamemode == (int)GameModeService.CHALLANGE_MODE)
+        if (gamemode == GameModeService.CHALLANGE_MODE)
         {
             PreviewLabs.PlayerPrefs.Flush();
             NotificationCenter.DefaultCenter.PostNotification(this, NotificationConstant.INGAME_REBIRTH_PAGE_HIDE);
@@ -2783,7 +2783,7 @@ public class Player : MonoBehaviour
         int gamemode = ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode();
 
 
-        if (gamemode != (int)GameModeService.CHALLANGE_MODE)
+        if (gamemode != GameModeService.CHALLANGE_MODE)
         {
             GameObject resultRoot = GameObject.Find("ResultRoot");
 

@@ -442,7 +442,7 @@ public class PlayerPageState : MonoBehaviour {
 
 			Debug.Log("升了几级=" + size + "  " + (size + 1) + "管条");
 			if (size == 0) {			
-				startWidth = (int)expSprite.width;
+				startWidth = expSprite.width;
 				// The bar maps exp onto 110 pixels above an 18-pixel base, so 0% is width 18 and
 				// 100% is width 128. Example: 300 of 600 exp gives 0.5 * 110 + 18 = 73.
 				endWidth = (int)((expAfterUpgrade * 1.0f / expBeforeToNextLevel) * 110 + 18);
@@ -463,7 +463,7 @@ public class PlayerPageState : MonoBehaviour {
 
 					totaldistence = EXP_END_WIDTH - expSprite.width + (int)(expAfterUpgrade * 1.0f / expBeforeToNextLevel * 1 * 110);
 					Debug.Log("<color=teal>expPerportion:</color> " + expAfterUpgrade * 1.0f / expBeforeToNextLevel * 1 + "   expToNext" + expBeforeToNextLevel + " exp=" + expAfterUpgrade);
-					startWidth = (int)expSprite.width;
+					startWidth = expSprite.width;
 					endWidth = EXP_END_WIDTH;
 					if (endWidth > EXP_END_WIDTH) {
 						endWidth = EXP_END_WIDTH;
@@ -499,7 +499,7 @@ public class PlayerPageState : MonoBehaviour {
 					totaldistence = EXP_END_WIDTH - expSprite.width + (int)(expAfterUpgrade * 1.0f / expBeforeToNextLevel * 110) + 110 * (size - 1);
 					Debug.Log("<color=teal>expPerportion:</color> " + expAfterUpgrade * 1.0f / expBeforeToNextLevel * 1 + "   expToNext" + expBeforeToNextLevel + " exp=" + expAfterUpgrade);
 					expSprite = transform.GetChild(0).GetChild(5).GetComponent<UISprite>();
-					startWidth = (int)expSprite.width;
+					startWidth = expSprite.width;
 					endWidth = EXP_END_WIDTH;
 					if (endWidth > EXP_END_WIDTH) {
 						endWidth = EXP_END_WIDTH;

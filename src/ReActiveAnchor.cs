@@ -7,7 +7,7 @@ public class ReActiveAnchor : MonoBehaviour {
 	/// </summary>
 	void Start () 
 	{
-		((UIAnchor)transform.GetComponent<UIAnchor>()).enabled = true;
+		transform.GetComponent<UIAnchor>().enabled = true;
 	}
 	
 	void Update () 

@@ -884,7 +884,7 @@ public class ResultControl:MonoBehaviour
     /// </summary>
     private void CleanExpSlot(TweenEvent data)
     {
-        int order = (int)((object[])data.parms)[0];
+        int order = (int)data.parms[0];
         UILabel lv = this.transform.GetChild(0).GetChild(2).GetChild(order).GetChild(0).GetChild(1).GetChild(0).GetComponent<UILabel>();
         int lvcur = int.Parse(lv.text);
         Debug.Log("lv" + lv.text);
@@ -903,11 +903,11 @@ public class ResultControl:MonoBehaviour
     /// </summary>
     private void SetUpgradingLevel(TweenEvent data)
     {
-        int index = (int)((object[])data.parms)[0];
+        int index = (int)data.parms[0];
         UILabel levelLabel = this.transform.GetChild(0).GetChild(2).GetChild(index).GetChild(0).GetChild(1).GetChild(0).GetComponent<UILabel>();
-        int level = (int)((object[])data.parms)[1];
+        int level = (int)data.parms[1];
         levelLabel.text = level.ToString();
-        bool max = (bool)((object[])data.parms)[2];
+        bool max = (bool)data.parms[2];
         if (max)
         {
             levelLabel.text = "Max";
@@ -920,11 +920,11 @@ public class ResultControl:MonoBehaviour
     /// </summary>
     public void AddTheLv(TweenEvent cardNumber)
     {
-        int cardnum = (int)((object[])cardNumber.parms)[0];
+        int cardnum = (int)cardNumber.parms[0];
         UILabel levelLabel = this.transform.GetChild(0).GetChild(2).GetChild(cardnum).GetChild(0).GetChild(1).GetChild(0).GetComponent<UILabel>();
         int nameLevel = int.Parse(levelLabel.text);
-        int topLevel = (int)((object[])cardNumber.parms)[1];
-        bool max = (bool)((object[])cardNumber.parms)[2];
+        int topLevel = (int)cardNumber.parms[1];
+        bool max = (bool)cardNumber.parms[2];
         if (nameLevel == topLevel - 1 && max)
         {
             levelLabel.text = "Max";

@@ -25,12 +25,12 @@ public class RoadConnector : MonoBehaviour
 		Path newRoadPath = newRoadGameObject.transform.GetChild(0).gameObject.GetComponent<Path>();
 		if (currentRoad != null)
 		{
-			Path currentRoadPath = (Path) currentRoad;
+			Path currentRoadPath = currentRoad;
 			int currentPathLength = currentRoadPath.GetPathLength();
 			Quaternion rotation;
 			// The direction of the last path segment is used as the up vector of the join.
 			Vector3 pathNormal = currentRoadPath.GetPathElement(currentRoadPath.GetPathLength() - 1) - currentRoadPath.GetPathElement(currentRoadPath.GetPathLength() - 2);
-			GameObject currentGameObject = ((Path)currentRoad).gameObject;
+			GameObject currentGameObject = currentRoad.gameObject;
 			Vector3 v1 = currentGameObject.transform.TransformPoint(currentRoad.vertices[currentRoad.vertices.Length - 1]);
 			Vector3 v2 = currentGameObject.transform.TransformPoint(currentRoad.vertices[currentRoad.vertices.Length - 2]);
 			Vector3 newRoadPathForward = (v1 - v2).normalized;

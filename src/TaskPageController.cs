@@ -195,7 +195,7 @@ public class TaskPageController : MonoBehaviour
 
                 // Progress as a fraction of the target. The bar width is 181 times this, so 3 of
                 // 10 gives 54. A rate of 0 hides the bar instead of drawing it at width zero.
-                float rate = (float)currCount / (float)dailyTaskList[i].targetCount;
+                float rate = currCount / (float)dailyTaskList[i].targetCount;
 
 
                 if (rate == 0)
@@ -302,7 +302,7 @@ public class TaskPageController : MonoBehaviour
 
         // This yields a fraction of the target, and the bar width is 300 times it. For example, 50
         // of 200 gives 75.
-        float rate = (float)currCount / (float)mainTsak.targetCount;
+        float rate = currCount / (float)mainTsak.targetCount;
 
         Debug.LogError("rate==" + rate);
 
@@ -544,7 +544,7 @@ public class TaskPageController : MonoBehaviour
 
             // This uses the clamped count, so the rate stays between 0 and 1 when the target is
             // positive.
-            float rate = (float)currCount / (float)maxCount;
+            float rate = currCount / (float)maxCount;
             rowPrefab.transform.GetChild(0).GetChild(2).GetComponent<UISprite>().width = (int)(rate * 75);
             if (!taskService.GetTaskIsComplete(achievementTaskList[i].id))
             {

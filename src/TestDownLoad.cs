@@ -21,7 +21,7 @@ public class TestDownLoad : MonoBehaviour {
 	{
 		List<string> downText=new List<string>();
 		downText.Add(GaltaLorService.HTTP_IP+"test.txt");
-		DownAssetBundle Temp=((GameObject)gameObject).AddComponent<DownAssetBundle>();
+		DownAssetBundle Temp=gameObject.AddComponent<DownAssetBundle>();
 		Temp.downloadLists=downText;
 		Temp.downLoadAllAsseteCompeleteEvent=new DownAssetBundle.DownLoadAllAsseteCompelete(DownLoadTextCompelete);
 		Temp.SartDown();
@@ -32,7 +32,7 @@ public class TestDownLoad : MonoBehaviour {
 		// The image download starts whether or not the text succeeded.
 		if(iscompelete)
 		{
-		DownAssetBundle downAssetBundle=((GameObject)gameObject).GetComponent<DownAssetBundle>();
+		DownAssetBundle downAssetBundle=gameObject.GetComponent<DownAssetBundle>();
 			Destroy(downAssetBundle);
 			// Looked up by the file name without extension, the same key the downloader stored it
 			// under.
@@ -42,7 +42,7 @@ public class TestDownLoad : MonoBehaviour {
 		}
 		List<string> downImages=new List<string>();
 		downImages.Add(GaltaLorService.HTTP_IP+"saishiliebiao5_zi.png");
-		DownLoadImage temp=((GameObject)gameObject).AddComponent<DownLoadImage>();
+		DownLoadImage temp=gameObject.AddComponent<DownLoadImage>();
 
 		temp.imagesDownLists=downImages;
 		temp.downLoadAllAsseteCompeleteEvent=new DownLoadImage.DownLoadAllAsseteCompelete(DownLoadImagetCompelete);
@@ -52,7 +52,7 @@ public class TestDownLoad : MonoBehaviour {
 	private void DownLoadImagetCompelete(bool isComplete)
 	{
 		// Removes the downloader before using the result; the texture stays in the pool.
-		DownLoadImage temp=((GameObject)gameObject).GetComponent<DownLoadImage>();
+		DownLoadImage temp=gameObject.GetComponent<DownLoadImage>();
 
 		Destroy(temp);
 		if(isComplete)

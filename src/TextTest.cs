@@ -59,7 +59,7 @@ public class TextTest : MonoBehaviour {
 			// entries needs this bound changed too.
 			id=Random.Range(0,17);
 			// Expects the label on the third child of this transform.
-			transform.GetChild(2).GetComponent<UILabel>().text = foodList[id] as string;
+			transform.GetChild(2).GetComponent<UILabel>().text = foodList[id];
 		}
 	}
 

@@ -196,7 +196,7 @@ public class ToolService : IToolService
             PreviewLabs.PlayerPrefs.SetInt(MYSTERIOUS_BOX_KEY, -1, true);
             return null;
         }
-        int activeCheck = (int)PreviewLabs.PlayerPrefs.GetInt(MYSTERIOUS_BOX_KEY);
+        int activeCheck = PreviewLabs.PlayerPrefs.GetInt(MYSTERIOUS_BOX_KEY);
         if (activeCheck != -1)
         {
             return GetMyseriousBox(activeCheck);

@@ -166,7 +166,7 @@ public class UIStartGameCountDown : MonoBehaviour {
         int currentMode = ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode();
         // In story-map mode, a start speed set for the current main task replaces speedBackup.
         // Tasks not in the table keep the existing value.
-        if(currentMode == (int)GameModeService.PUSH_MAP_MODE)
+        if(currentMode == GameModeService.PUSH_MAP_MODE)
         {
             int mainTaskId = ServiceFactory.SharedFactory.GetTaskService().GetMainTasks().id;
             if (LevelManager.pushMapStartDatas.ContainsKey(mainTaskId))
@@ -182,15 +182,15 @@ public class UIStartGameCountDown : MonoBehaviour {
         }
         // The mode badge sprite is chosen per mode. Any other mode hides the badge object, while
         // its parent is still shown.
-        if(currentMode == (int)GameModeService.PUSH_MAP_MODE)
+        if(currentMode == GameModeService.PUSH_MAP_MODE)
         {
             playingUIPanel.transform.GetChild(0).GetChild(0).GetChild(0).GetChild(0).GetComponent<UISprite>().spriteName = "chuangguan";
         }
-        else if(currentMode == (int)GameModeService.EVENT_MODE)
+        else if(currentMode == GameModeService.EVENT_MODE)
         {
             playingUIPanel.transform.GetChild(0).GetChild(0).GetChild(0).GetChild(0).GetComponent<UISprite>().spriteName = "saishi";
         }
-        else if(currentMode == (int)GameModeService.NORMAL_MODE)
+        else if(currentMode == GameModeService.NORMAL_MODE)
         {
             playingUIPanel.transform.GetChild(0).GetChild(0).GetChild(0).GetChild(0).GetComponent<UISprite>().spriteName = "wujin";
         }
@@ -209,7 +209,7 @@ public class UIStartGameCountDown : MonoBehaviour {
     /// </summary>
     public void GameUIModeSwitcher()
     {
-        if(ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() == (int)GameModeService.CHALLANGE_MODE)
+        if(ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() == GameModeService.CHALLANGE_MODE)
         {
             playingUIPanel.transform.GetChild(1).gameObject.SetActive(false);
             playingUIPanel.transform.GetChild(3).gameObject.SetActive(false);
@@ -276,7 +276,7 @@ public class UIStartGameCountDown : MonoBehaviour {
     // 积分赛场景内目标赛事数量提示弹窗
     public void RefreshGameEventTargetShow()
     {
-        if(ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() == (int)GameModeService.EVENT_MODE)
+        if(ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() == GameModeService.EVENT_MODE)
         {
             EventInfo eventInfo = ServiceFactory.SharedFactory.GetEventLocalService().GetAssignEventInfo(ServiceFactory.SharedFactory.GetEventLocalService().ReadLastUnderwayEventId());
             // Special events show no target page.
@@ -334,11 +334,11 @@ public class UIStartGameCountDown : MonoBehaviour {
     {
         // The tip is shown only in story-map mode outside the guide, and only when the task's
         // targetMode bit mask includes story-map or boss.
-        if(ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() == (int)GameModeService.PUSH_MAP_MODE && ServiceFactory.SharedFactory.GetGuideService().GetGuideIndex() != 0)
+        if(ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode() == GameModeService.PUSH_MAP_MODE && ServiceFactory.SharedFactory.GetGuideService().GetGuideIndex() != 0)
         {
             Task mainTask = ServiceFactory.SharedFactory.GetTaskService().GetMainTasks();
             GameObject TipPanel = mainTaskPanelNormalMode.transform.GetChild(0).gameObject;
-            if( ( mainTask.targetMode & (int)GameModeService.PUSH_MAP_MODE) + (mainTask.targetMode & (int)GameModeService.NORMAL_MODE) > 0)
+            if( ( mainTask.targetMode & GameModeService.PUSH_MAP_MODE) + (mainTask.targetMode & GameModeService.NORMAL_MODE) > 0)
             {
                 string disc = string.Empty;
                 string unit = string.Empty;
