@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Collections.Concurrent;
 using System;
 
 /// <summary>
@@ -8,18 +9,13 @@ using System;
 /// </summary>
 public class DoOnMainThread : MonoBehaviour
 {
-    public static readonly Queue<Action> ExecuteOnMainThread = new Queue<Action>();
+    public static readonly ConcurrentQueue<Action> ExecuteOnMainThread = new ConcurrentQueue<Action>();
     public virtual void Update()
     {
         // dispatch stuff on main thread
-        while (true)
+        Action action;
+        while (ExecuteOnMainThread.TryDequeue(out action))
         {
-            Action action;
-            lock (ExecuteOnMainThread)
-            {
-                if (ExecuteOnMainThread.Count == 0) break;
-                action = ExecuteOnMainThread.Dequeue();
-            }
             action.Invoke();
         }
     }

@@ -25,7 +25,7 @@ public class EventRankPanelActiveController : MonoBehaviour {
 		if (result == null) {
 			return;
 		}
-		lock (DoOnMainThread.ExecuteOnMainThread) DoOnMainThread.ExecuteOnMainThread.Enqueue(() => {
+		DoOnMainThread.ExecuteOnMainThread.Enqueue(() => {
 			rankList = result.rankList;
 			EventRankListWrapContent list = GetComponentInChildren<EventRankListWrapContent>();
 			if (list != null) {

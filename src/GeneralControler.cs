@@ -202,7 +202,7 @@ public class GeneralControler : MonoBehaviour
 		{
 			events = result.eventList;
 			
-			lock (DoOnMainThread.ExecuteOnMainThread) DoOnMainThread.ExecuteOnMainThread.Enqueue(()=>{
+			DoOnMainThread.ExecuteOnMainThread.Enqueue(()=>{
 			StartCoroutine(DownLoadEventPic());
 			});
 		}

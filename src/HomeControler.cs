@@ -693,7 +693,7 @@ public class HomeControler : MonoBehaviour {
 
         if (result != null)
         {
-            lock (DoOnMainThread.ExecuteOnMainThread) DoOnMainThread.ExecuteOnMainThread.Enqueue(() =>
+            DoOnMainThread.ExecuteOnMainThread.Enqueue(() =>
             {
                 StartCoroutine(GetActiveEventInfoListSuccess(result));
             });
@@ -701,7 +701,7 @@ public class HomeControler : MonoBehaviour {
         }
         else
         {
-            lock (DoOnMainThread.ExecuteOnMainThread) DoOnMainThread.ExecuteOnMainThread.Enqueue(() =>
+            DoOnMainThread.ExecuteOnMainThread.Enqueue(() =>
             {
                 StartCoroutine(GetActiveEventInfoListFail());
             });
@@ -795,14 +795,14 @@ public class HomeControler : MonoBehaviour {
         //设置UpdateScoreParam  并更新到UpdateScoreParam
         if (result != null)
         {
-            lock (DoOnMainThread.ExecuteOnMainThread) DoOnMainThread.ExecuteOnMainThread.Enqueue(() =>
+            DoOnMainThread.ExecuteOnMainThread.Enqueue(() =>
             {
                 StartCoroutine(PreUpdateScoreResult(result.groupId));
             });
         }
         else
         {
-            lock (DoOnMainThread.ExecuteOnMainThread) DoOnMainThread.ExecuteOnMainThread.Enqueue(() =>
+            DoOnMainThread.ExecuteOnMainThread.Enqueue(() =>
             {
                 StartCoroutine(ConnectNetworkFail());
             });
@@ -836,14 +836,14 @@ public class HomeControler : MonoBehaviour {
         if (result != null)
         {
             Debug.Log("Update score result success!");
-            lock (DoOnMainThread.ExecuteOnMainThread) DoOnMainThread.ExecuteOnMainThread.Enqueue(() =>
+            DoOnMainThread.ExecuteOnMainThread.Enqueue(() =>
             {
                 StartCoroutine(AfterUpdateScoreResult(result));
             });
         }
         else
         {
-            lock (DoOnMainThread.ExecuteOnMainThread) DoOnMainThread.ExecuteOnMainThread.Enqueue(() =>
+            DoOnMainThread.ExecuteOnMainThread.Enqueue(() =>
             {
                 StartCoroutine(ConnectNetworkFail());
             });

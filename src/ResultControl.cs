@@ -1089,14 +1089,14 @@ public class ResultControl:MonoBehaviour
             connectTimeOut = false;
             // Server callbacks may arrive off the main thread, so coroutines are queued to
             // DoOnMainThread instead of being started here.
-            lock (DoOnMainThread.ExecuteOnMainThread) DoOnMainThread.ExecuteOnMainThread.Enqueue(() =>
+            DoOnMainThread.ExecuteOnMainThread.Enqueue(() =>
             {
                 StartCoroutine(GetUserRankForDailyTask(result.userRank));
             });
             Debug.Log("Update score result success!");
         }
        
-        lock (DoOnMainThread.ExecuteOnMainThread) DoOnMainThread.ExecuteOnMainThread.Enqueue(() =>
+        DoOnMainThread.ExecuteOnMainThread.Enqueue(() =>
         {
             StartCoroutine(AfterUpdateScoreResult());
         });
@@ -1112,7 +1112,7 @@ public class ResultControl:MonoBehaviour
 
             Debug.LogError("join event failed!!!");
             connectTimeOut = true;
-            lock (DoOnMainThread.ExecuteOnMainThread) DoOnMainThread.ExecuteOnMainThread.Enqueue(() =>
+            DoOnMainThread.ExecuteOnMainThread.Enqueue(() =>
             {
                 // On a failed join -999 is stored as the group id; with connectTimeOut set,
                 // PreUpdateScoreResult skips the upload and shows the retry page.
@@ -1122,7 +1122,7 @@ public class ResultControl:MonoBehaviour
         else
         {
             connectTimeOut = false;
-            lock (DoOnMainThread.ExecuteOnMainThread) DoOnMainThread.ExecuteOnMainThread.Enqueue(() =>
+            DoOnMainThread.ExecuteOnMainThread.Enqueue(() =>
             {
                 StartCoroutine(PreUpdateScoreResult(result.groupId));
             });

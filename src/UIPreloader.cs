@@ -46,7 +46,7 @@ public class UIPreloader : MonoBehaviour
         {
             // The network callback may arrive off Unity's main thread. Coroutines have to be
             // started on the main thread, so the work is queued through DoOnMainThread.
-            lock (DoOnMainThread.ExecuteOnMainThread) DoOnMainThread.ExecuteOnMainThread.Enqueue(() =>
+            DoOnMainThread.ExecuteOnMainThread.Enqueue(() =>
             {
                 StartCoroutine(GetActiveEventInfoListSuccess(result));
             });
@@ -54,7 +54,7 @@ public class UIPreloader : MonoBehaviour
             // Both items are queued in order. The success coroutine sets events before its first
             // yield, so DownLoadEventPic already sees the new list when it builds the picture
             // list.
-            lock (DoOnMainThread.ExecuteOnMainThread) DoOnMainThread.ExecuteOnMainThread.Enqueue(() =>
+            DoOnMainThread.ExecuteOnMainThread.Enqueue(() =>
             {
                 StartCoroutine(DownLoadEventPic());
             });
@@ -63,7 +63,7 @@ public class UIPreloader : MonoBehaviour
         }
         else
         {
-            lock (DoOnMainThread.ExecuteOnMainThread) DoOnMainThread.ExecuteOnMainThread.Enqueue(() =>
+            DoOnMainThread.ExecuteOnMainThread.Enqueue(() =>
             {
                 StartCoroutine(GetActiveEventInfoListFail());
             });
@@ -212,7 +212,7 @@ public class UIPreloader : MonoBehaviour
         {
 
 
-            lock (DoOnMainThread.ExecuteOnMainThread) DoOnMainThread.ExecuteOnMainThread.Enqueue(() =>
+            DoOnMainThread.ExecuteOnMainThread.Enqueue(() =>
             {
                 StartCoroutine(WaitSetUserRankInEvent(result.count, result.eventId));
             });
@@ -224,7 +224,7 @@ public class UIPreloader : MonoBehaviour
             // The flag is set before the continuation is queued, so replies that arrive afterwards
             // return early.
             GetUserRankFailed = true;
-            lock (DoOnMainThread.ExecuteOnMainThread) DoOnMainThread.ExecuteOnMainThread.Enqueue(() =>
+            DoOnMainThread.ExecuteOnMainThread.Enqueue(() =>
             {
                 StartCoroutine(AfterGetUserRank());
             });
