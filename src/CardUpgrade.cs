@@ -88,8 +88,6 @@ public class CardUpgrade : MonoBehaviour
         }
         else if (GeneralControler.bagStatus == BagStatus.UPGRADE)
         {
-            transform.GetChild(2).gameObject.SetActive(false);
-            transform.GetChild(0).gameObject.SetActive(true);
             int userCoin = ServiceFactory.SharedFactory.GetUserInfoService().GetCoinCount();
             bool coinIsEnough = false;
             int needCoin = 0;
@@ -119,6 +117,8 @@ public class CardUpgrade : MonoBehaviour
             }
             if (coinIsEnough)
             {
+                transform.GetChild(2).gameObject.SetActive(false);
+                transform.GetChild(0).gameObject.SetActive(true);
                 PlayerPageBag.SetAllCardHolderStatus(CardStatus.NORMAL);
                 foreach (int id in allHasCards)
                 {

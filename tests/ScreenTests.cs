@@ -91,12 +91,14 @@ public class ScreenTests : GameTest
 		upgrade.Confirm();
 		Assert.Equal(new[] { "UI_COIN_SHORTAGE" }, heard.names);
 		Assert.Equal(BagStatus.UPGRADE, GeneralControler.bagStatus);
+		Assert.True(upgrade.transform.GetChild(2).gameObject.activeSelf);
 		Assert.NotNull(cards.GetCard(food[0]));
 
 		user.AddCoinCount(1);
 		upgrade.Confirm();
 		Assert.Equal(0, user.GetCoinCount());
 		Assert.Equal(BagStatus.NORMAL, GeneralControler.bagStatus);
+		Assert.False(upgrade.transform.GetChild(2).gameObject.activeSelf);
 		Assert.Equal(2, cards.GetCard(target).level);
 		Assert.Null(cards.GetCard(food[1]));
 		Assert.False(PlayerPageBag.IdToGameObject.ContainsKey(food[0]) || PlayerPageBag.IdToGameObject.ContainsKey(food[1]));
