@@ -10,7 +10,7 @@ public class ToolTimerSelfControl : MonoBehaviour
 {
     private float lineStart = 47.5f;
     private float lineEnd = -47.5f;
-    private const float spaceY = 80f;
+    private const float spaceY = 140f;
 
     private float TimeValuePostionStart = 56f;
     private float TimeValuePostionEnd = -40f;
@@ -242,7 +242,7 @@ public class ToolTimerSelfControl : MonoBehaviour
     }
 
     /// <summary>
-    /// When a lower-numbered icon finishes, every icon with a higher number moves up by spaceY (80)
+    /// When a lower-numbered icon finishes, every icon with a higher number moves up by spaceY (140)
     /// to close the gap.
     /// </summary>
     public void ToolCountdownOver(Notification notif)

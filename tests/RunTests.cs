@@ -244,6 +244,38 @@ public class RunTests : GameTest
 	}
 
 	[Fact]
+	public void AToolTimerIconMovesUpIntoTheSlotOfAnEarlierOneThatEnds()
+	{
+		Player player = Run();
+		Pool("particles/daojuanniuxiaoshi", 2);
+		GameObject timers = new GameObject("ToolTimer");
+		Transform icons = Child(timers.transform, "icons").transform;
+		for (int i = 0; i < 4; i++)
+		{
+			GameObject icon = Child(icons, "icon");
+			for (int c = 0; c < 8; c++)
+				Child(icon.transform, c.ToString());
+			icon.transform.GetChild(1).gameObject.AddComponent<IconCutOffBlendModifier>();
+			icon.transform.GetChild(2).gameObject.AddComponent<UISprite>();
+			icon.transform.GetChild(4).gameObject.AddComponent<UILabel>();
+			Child(icon.transform.GetChild(6), "row");
+			Child(icon.transform.GetChild(7), "row");
+			icon.AddComponent<ToolTimerSelfControl>();
+			icon.SetActive(false);
+		}
+		timers.AddComponent<ToolTimerController>();
+		EngineLoop.Step();
+
+		player.GetComponent<DoubleCoinManager>().OnDoubleCoin();
+		EngineLoop.Run(60);
+		player.GetComponent<Enlarge>().OnEnlarge();
+		Transform doubleCoin = icons.GetChild(0), enlarge = icons.GetChild(1);
+		Assert.Equal((393f, 253f), (doubleCoin.localPosition.y, enlarge.localPosition.y));
+		Assert.True(EngineLoop.RunUntil(() => !doubleCoin.gameObject.activeSelf, 60 * 12));
+		Assert.Equal(393f, enlarge.localPosition.y);
+	}
+
+	[Fact]
 	public void APatternCoinIsHiddenWhileAGeneratedCoinGoesBackToThePoolClearWhenTakenOrLeftBehind()
 	{
 		Run();
