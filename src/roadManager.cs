@@ -864,7 +864,8 @@ public class RoadFollower : MonoBehaviour
 	/// <summary>
 	/// Steps a jump arc ahead with a fixed step. A coin is placed every 10 units while airborne,
 	/// and one more where each arc lands. After sectionCount landings it returns the position so
-	/// the next call can continue from it. It returns null after 1000 steps.
+	/// the next call can continue from it. It returns null after 1000 steps, or past the end of
+	/// pathAhead.
 	/// </summary>
 	public CoinSkipGenerationResult CreateSkipCoin(CoinSkipGenerationResult lastResult,int sectionCount,int[] flyPath,int skipIndex)
 	{
@@ -922,7 +923,11 @@ public class RoadFollower : MonoBehaviour
 				
 				simulateIndex++;
 				if (simulateIndex >= simulatePathScript.GetPathLength()) {
-					// Past the end of the current piece the simulation continues on pathAhead.
+					// Past the end of the current piece the simulation continues on pathAhead. No
+					// piece beyond pathAhead is known yet, so past its end the simulation gives up.
+					if(pathAhead == null || simulatePathScript == pathAhead){
+						return null;
+					}
 					simulatePathScript = pathAhead;
 					simulateIndex = 1;
 				} else {
